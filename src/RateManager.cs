@@ -1,0 +1,41 @@
+using TMPro;
+using UnityEngine;
+
+public class RateManager : MonoBehaviour
+{
+    public static RateManager instance;
+    public GameObject ratePanel;
+
+    private void Awake()
+    {
+        // instance is cleared first, so the test below is always false and instance stays null.
+        instance = null;
+
+        if (instance)
+        {
+            instance = this;
+        }
+    }
+
+    public void PressedLaterBtn()
+    {
+        ratePanel.SetActive(false);
+    }
+
+    /// <summary>
+    /// Leaving this empty means pressing Rate Now leaves the panel open.
+    /// </summary>
+    public void PressedRateNowBtn()
+    {
+    }
+
+    public void PressedBackBtn()
+    {
+        ratePanel.SetActive(false);
+    }
+
+    public void DisplayRatePanel()
+    {
+        ratePanel.SetActive(true);
+    }
+}

@@ -350,7 +350,7 @@ public class BowController : MonoBehaviour
         stickMan.bone.SetPosition(where);
     }
 
-    public void FireArrow(Vector3 diff, bool isAuto)
+    public void FireArrow(Vector3 diff, bool isAuto = false)
     {
         if (diff.magnitude > 0.2f)
         {

@@ -272,6 +272,7 @@ public class EnemyController : StickManController {
         if (isHeadShot) {
             Manager.instance.countHeadshot++;
             PlayerPrefs.SetInt("HeadShot", PlayerPrefs.GetInt("HeadShot") + 1);
+            PlayerPrefs.SetInt("HeadShotMission", PlayerPrefs.GetInt("HeadShotMission") + 1);
             effectHead.gameObject.SetActive(true);
             effectHead.Play();
             SpawnHeadShot();

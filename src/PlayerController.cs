@@ -77,6 +77,21 @@ public class PlayerController : StickManController
         if (GameController.instance.stateGame == StateGame.RunningGame)
         {
             base.Update();
+            // A Move order carries the player straight to destPos at speedMoveDest.
+            if (isMoveDest)
+            {
+                Vector3 diffMove = destPos - transform.position;
+                float stepMove = speedMoveDest * Time.deltaTime;
+                if (diffMove.magnitude <= stepMove)
+                {
+                    transform.position = destPos;
+                    OnEndMove();
+                }
+                else
+                {
+                    transform.position = transform.position + diffMove / diffMove.magnitude * stepMove;
+                }
+            }
             if (isFreeze)
                 return;
             // Tutorial mode (isPlayTutorial == 0) aims from the tutorial's clicked marker instead

@@ -95,7 +95,7 @@ public class RainArrow : MonoBehaviour
         }
 
         // The emitter is moved before Active runs, because CaculateSpeed reads its position.
-        if (Manager.instance.curDirOfPlayer == DirOfPlayer.right)
+        if (Manager.instance.curDirOfPlayer == DirectionFire.Right)
         {
             transform.position = new Vector3(-startPosX, transform.position.y, transform.position.z);
         }
@@ -118,7 +118,7 @@ public class RainArrow : MonoBehaviour
             // A random pick then RemoveAt fires each arrow exactly once, 0.02 s apart.
             int rd = Random.Range(0, listArrow.Count);
             float rdSpeedHorizontal = 0;
-            if (Manager.instance.curDirOfPlayer == DirOfPlayer.right)
+            if (Manager.instance.curDirOfPlayer == DirectionFire.Right)
             {
                 rdSpeedHorizontal = -50f;
             }
@@ -148,7 +148,7 @@ public class RainArrow : MonoBehaviour
 	{
         float horizontalSpeedRainArrow = 0;
 
-        if (Manager.instance.curDirOfPlayer == DirOfPlayer.right)
+        if (Manager.instance.curDirOfPlayer == DirectionFire.Right)
         {
             horizontalSpeedRainArrow = -50;
         }
@@ -165,7 +165,7 @@ public class RainArrow : MonoBehaviour
             {
                 // Each child of characterTF must have a StickManController on its first child. The
                 // first living non-player found sets the target y.
-                if (col.GetChild(0).GetComponent<StickManController>().typeStickMan != TypeStickMan.player && !col.GetChild(0).GetComponent<StickManController>().isDie)
+                if (col.GetChild(0).GetComponent<StickManController>().typeStickMan != TypeStickMan.Player && !col.GetChild(0).GetComponent<StickManController>().isDie)
                 {
                     ripY = col.GetChild(0).position.y;
                     countAlive++;

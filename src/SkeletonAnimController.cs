@@ -48,7 +48,7 @@ public class SkeletonAnimController : MonoBehaviour
         {
             skeletonAnimation.state.SetAnimation(0, "idle2", true);
         }
-        if(stickMan.typeStickMan == StickMan.PLAYERSTICKMAN)
+        if(stickMan.typeStickMan == TypeStickMan.Player)
         {
             // Only the player turns to face the other way after landing, and PlayerController is
             // told where it landed.

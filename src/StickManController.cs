@@ -119,7 +119,7 @@ public class StickManController : MonoBehaviour
         isInitial = true;
     }
 
-    public void OnDie(Vector2 velocity, bool isHeadshot)
+    public void OnDie(Vector2 velocity, bool isHeadshot = false)
     {
         isDie = true;
         // Clears freeze visuals so a dead stickman does not stay wrapped in ice or binding.

@@ -1501,7 +1501,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public void RunEffectGold(int goldAdded, bool isSound)
+    public void RunEffectGold(int goldAdded, bool isSound = true)
     {
         StartCoroutine(EffectCoinMoneyPanel(goldAdded,isSound));
     }

@@ -1,0 +1,19 @@
+// Stand-in for the community PlayerPrefsX helper: int arrays kept in PlayerPrefs as comma-joined strings.
+using System;
+using UnityEngine;
+
+public static class PlayerPrefsX
+{
+    public static bool SetIntArray(string key, int[] intArray)
+    {
+        PlayerPrefs.SetString(key, string.Join(",", intArray));
+        return true;
+    }
+
+    public static int[] GetIntArray(string key)
+    {
+        string s = PlayerPrefs.GetString(key, "");
+        if (string.IsNullOrEmpty(s)) return new int[0];
+        return Array.ConvertAll(s.Split(','), int.Parse);
+    }
+}

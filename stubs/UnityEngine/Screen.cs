@@ -1,0 +1,17 @@
+// Stand-in for Unity's Screen: the size of a portrait phone screen, settable by the host.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get; set; } = 720;
+        public static int height { get; set; } = 1280;
+        public static bool fullScreen { get; set; } = true;
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+            fullScreen = fullscreen;
+        }
+    }
+}

@@ -159,7 +159,8 @@ namespace Host
             foreach (GameObject go in Engine.AllGameObjects)
             {
                 if (!go.activeInHierarchy) continue;
-                if (go.name.EndsWith("Panel", StringComparison.Ordinal))
+                // Buttons are named after their handlers, some of which end in "Panel": they are not panels.
+                if (go.name.EndsWith("Panel", StringComparison.Ordinal) && go.GetComponent<HostButton>() == null)
                 {
                     panels.Add("panel: " + go.name);
                 }

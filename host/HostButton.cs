@@ -28,8 +28,7 @@ namespace Host
             GameObject go = new GameObject(method);
             if (parent != null)
             {
-                go.transform.parent = parent;
-                go.transform.localPosition = Vector3.zero;
+                go.transform.SetParent(parent, false);
             }
             HostButton button = go.AddComponent<HostButton>();
             button.target = target;

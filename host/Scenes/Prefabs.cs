@@ -245,7 +245,10 @@ namespace Host
             return root;
         }
 
-        /// <summary>The damage number (carried by its Rigidbody2D) or the headshot text (popped up), both TweenUI.</summary>
+        /// <summary>
+        /// A floating text spawned under UIManager.poolUI: the damage number (carried off by its Rigidbody2D) or
+        /// the headshot text (popped up), both run by TweenUI.
+        /// </summary>
         public static GameObject FloatingText(string name, string text, bool withBody)
         {
             GameObject root = new GameObject(name);

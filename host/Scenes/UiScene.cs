@@ -145,12 +145,23 @@ namespace Host
         /// <summary>A tappable button whose BoxCollider the code switches on and off.</summary>
         static BoxCollider ButtonWithCollider(Transform parent, MonoBehaviour target, string method)
         {
-            return HostButton.Add(parent, target, method, true).GetComponent<BoxCollider>();
+            return Named(HostButton.Add(parent, target, method, true)).GetComponent<BoxCollider>();
         }
 
         static GameObject Button(Transform parent, MonoBehaviour target, string method)
         {
-            return HostButton.Add(parent, target, method);
+            return Named(HostButton.Add(parent, target, method));
+        }
+
+        /// <summary>`show` lists objects whose name ends in "Panel" as panels, so a button named after a
+        /// handler such as PressedShopBtnMainPanel gets a "Button" suffix.</summary>
+        static GameObject Named(GameObject button)
+        {
+            if (button.name.EndsWith("Panel"))
+            {
+                button.name = button.name + "Button";
+            }
+            return button;
         }
 
         /// <summary>Tweeners are switched off until the code plays them (an enabled NGUI tweener plays at once).</summary>
@@ -194,12 +205,11 @@ namespace Host
             return skeleton;
         }
 
-        /// <summary>A dancing character preview (main menu, win, lose, shop, starter pack).</summary>
+        /// <summary>A dancing character preview (main menu, win, lose, shop, starter pack), with the stick figure's clips.</summary>
         static SkeletonUIController Character(string name, Transform parent)
         {
-            SkeletonAnimation skeleton = Skeleton(name, parent,
-                ("idle", 1f), ("dance", 2f), ("dance2", 2f), ("dance3", 2f), ("win", 1.5f), ("lose", 1.5f),
-                ("skins", 1.5f), ("health_upgrade", 1.5f), ("power_upgrade", 2f));
+            SkeletonAnimation skeleton = Obj(name, parent).AddComponent<SkeletonAnimation>();
+            skeleton.skeletonDataAsset = Prefabs.StickManSkeleton();
             SkeletonUIController controller = skeleton.gameObject.AddComponent<SkeletonUIController>();
             controller.skeletonAnimation = skeleton;
             return controller;
@@ -240,7 +250,9 @@ namespace Host
 
             ui.levelTxtMainPanel = Label("LevelText", t);
             ui.bestScoreTxtMainPanel = Label("BestScoreText", t);
-            ui.animMainPanel = Character("MainCharacter", t);
+            // The menu's dancing character stands outside the panel: the menu stops its dance when leaving and
+            // restarts it (OnHome) before the panel is shown again.
+            ui.animMainPanel = Character("MainCharacter", root);
 
             GameObject play = Button(t, ui, "PressedTapToPlayMainPanel");
             lang.campain = Label("CampainText", play.transform);
@@ -341,7 +353,7 @@ namespace Host
             ui.linePoint = line.AddComponent<LineRenderer>();
             ui.linePoint.positionCount = 2;
 
-            // Health bars and floating texts are spawned here.
+            // Health bars and the damage and headshot texts (GameScene's prefabs) are spawned here.
             ui.poolUI = Obj("PoolUI", t).transform;
 
             // The tutorial: its clip draws the bow at the hand marker, then shoots; the first release of a real
@@ -584,16 +596,12 @@ namespace Host
         static UISprite crossRevive, crossWin, crossLose, crossSetting;
 
         /// <summary>
-        /// The cross-promotion behaviour (placed by GameScene) holds four image holders that live in these
-        /// panels; the game hides their parents while promotion is off.
+        /// The cross-promotion behaviour holds four image holders that live in these panels; the game hides
+        /// their parents while promotion is off.
         /// </summary>
         static void HookCrossPromotion()
         {
-            CrossPromotionManager cross = Object.FindObjectOfType<CrossPromotionManager>();
-            if (cross == null)
-            {
-                cross = Obj("CrossPromotionManager", root).AddComponent<CrossPromotionManager>();
-            }
+            CrossPromotionManager cross = Obj("CrossPromotionManager", root).AddComponent<CrossPromotionManager>();
             cross.sprIconRevive = crossRevive;
             cross.sprIconWinGame = crossWin;
             cross.sprIconLoseGame = crossLose;

@@ -37,16 +37,17 @@ namespace UnityEngine
             get
             {
                 // Rotation matrix entries needed to undo R = Ry * Rx * Rz.
-                float m00 = 1f - 2f * (y * y + z * z);
-                float m02 = 2f * (x * z + w * y);
-                float m10 = 2f * (x * y + w * z);
-                float m11 = 1f - 2f * (x * x + z * z);
-                float m12 = 2f * (y * z - w * x);
-                float m20 = 2f * (x * z - w * y);
-                float m22 = 1f - 2f * (x * x + y * y);
-                float sx = Mathf.Clamp(-m12, -1f, 1f);
-                double ex = Math.Asin(sx), ey, ez;
-                if (Math.Abs(sx) < 0.99999f)
+                double qx = x, qy = y, qz = z, qw = w;
+                double m00 = 1 - 2 * (qy * qy + qz * qz);
+                double m02 = 2 * (qx * qz + qw * qy);
+                double m10 = 2 * (qx * qy + qw * qz);
+                double m11 = 1 - 2 * (qx * qx + qz * qz);
+                double m12 = 2 * (qy * qz - qw * qx);
+                double m20 = 2 * (qx * qz - qw * qy);
+                double m22 = 1 - 2 * (qx * qx + qy * qy);
+                double cx = Math.Sqrt(m10 * m10 + m11 * m11);
+                double ex = Math.Atan2(-m12, cx), ey, ez;
+                if (cx > 1e-6)
                 {
                     ey = Math.Atan2(m02, m22);
                     ez = Math.Atan2(m10, m11);
@@ -63,10 +64,10 @@ namespace UnityEngine
 
         static float Wrap(double radians)
         {
-            float d = (float)(radians * Mathf.Rad2Deg) % 360f;
-            if (d < 0f) d += 360f;
-            if (d >= 360f) d -= 360f;
-            return d;
+            double d = radians * (180.0 / Math.PI) % 360.0;
+            if (d < 0) d += 360.0;
+            float f = (float)d;
+            return f >= 360f || f == 0f ? 0f : f;
         }
 
         public static Quaternion Inverse(Quaternion q)

@@ -110,7 +110,7 @@ namespace Host
             catch (TargetInvocationException e)
             {
                 Exception inner = e.InnerException ?? e;
-                Console.WriteLine(inner.GetType().Name + ": " + inner.Message + " (in " + handler + ")");
+                Console.WriteLine("Exception: " + inner.GetType().Name + ": " + inner.Message + " (in " + handler + ")");
             }
             Engine.Frame();
             return "";

@@ -1,0 +1,39 @@
+using System.Reflection;
+using Host;
+using LormeTix.Services;
+using UnityEngine.Purchasing;
+
+namespace Tests
+{
+    /// <summary>
+    /// Boots the host in process as a fresh launch: the store and ad switches and the store's
+    /// static controller are put back first, since they outlive a scene in one process.
+    /// </summary>
+    static class TestHost
+    {
+        public static GameHost Boot(int seed = 1)
+        {
+            StoreStandIn.StorePays = false;
+            IronService.RewardedAvailable = true;
+            foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+            {
+                typeof(IAPController).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+            GameHost host = new GameHost(seed);
+            host.Start();
+            host.Wait(2);
+            return host;
+        }
+
+        /// <summary>Runs the command lines and returns everything they printed.</summary>
+        public static string Run(this GameHost host, params string[] lines)
+        {
+            string printed = "";
+            foreach (string line in lines)
+            {
+                printed += host.Execute(line);
+            }
+            return printed;
+        }
+    }
+}

@@ -306,8 +306,6 @@ public class DailyBonusManager : MonoBehaviour
                 fxOther.transform.localPosition = Vector3.zero;
                 fxOther.gameObject.SetActive(true);
                 fxOther.Play();
-                // Only the plain claim configures the notification panel for the daily-bonus
-                // character before showing it.
                 UIManager.instance.notiPanel.GetComponent<NotiPanel>().OnShowCharDailyBonus();
                 UIManager.instance.notiPanel.SetActive(true);
                 break;
@@ -476,6 +474,7 @@ public class DailyBonusManager : MonoBehaviour
                     fxOther.transform.localPosition = Vector3.zero;
                     fxOther.gameObject.SetActive(true);
                     fxOther.Play();
+                    UIManager.instance.notiPanel.GetComponent<NotiPanel>().OnShowCharDailyBonus();
                     UIManager.instance.notiPanel.SetActive(true);
                     break;
             }
@@ -632,6 +631,7 @@ public class DailyBonusManager : MonoBehaviour
                     fxOther.transform.localPosition = Vector3.zero;
                     fxOther.gameObject.SetActive(true);
                     fxOther.Play();
+                    UIManager.instance.notiPanel.GetComponent<NotiPanel>().OnShowCharDailyBonus();
                     UIManager.instance.notiPanel.SetActive(true);
                     break;
             }
@@ -770,22 +770,24 @@ public class DailyBonusManager : MonoBehaviour
     public void OnEndGetBonusDaily()
     {
         // Day is written first and then read back. The new value indexes the slot to show as next,
-        // and value − 1 is the slot just claimed. Because days has fifteen entries, this needs Day
-        // + 1 to stay at 14 or below.
+        // and value − 1 is the slot just claimed; after the last slot there is no next one.
         PlayerPrefs.SetInt("Day", PlayerPrefs.GetInt("Day") + 1);
         int nextDay = PlayerPrefs.GetInt("Day");
 
-        days[nextDay].claimed.SetActive(false);
-        days[nextDay].claimable.SetActive(true);
-        days[nextDay].unclaimable.SetActive(false);
-        days[nextDay].day.text = "Nextday";
+        if (nextDay < days.Length)
+        {
+            days[nextDay].claimed.SetActive(false);
+            days[nextDay].claimable.SetActive(true);
+            days[nextDay].unclaimable.SetActive(false);
+            days[nextDay].day.text = "Nextday";
+        }
 
         days[nextDay - 1].claimed.SetActive(true);
         days[nextDay - 1].claimable.SetActive(false);
         days[nextDay - 1].day.text = "Claimed";
 
         today.SetActive(false);
-        this.nextDay.SetActive(true);
+        this.nextDay.SetActive(nextDay < days.Length);
         // Every direct per-day grant also raises the watched-ads counter, the same counter used by
         // the doubled claim.
         PlayerPrefs.SetInt("AmountWatchAds", PlayerPrefs.GetInt("AmountWatchAds") + 1);

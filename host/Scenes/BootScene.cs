@@ -58,7 +58,7 @@ namespace Host
             // name, quality, damage, gold, diamond, money, arrow kind, multi-arrow kind, helmet blocks (0 = none)
             object[][] table =
             {
-                new object[] { "Archer", 1, 1.5f, 0, 0, "", "", "", 0 },
+                new object[] { "Archer", 1, 1.5f, 0, 5, "", "", "", 0 },
                 new object[] { "Hunter", 1, 1.8f, 1500, 10, "", "", "", 0 },
                 new object[] { "Aborigine", 2, 2f, 0, 20, "buyaboriginal", "", "", 0 },
                 new object[] { "Ninja", 2, 2.2f, 3000, 20, "", "", "", 0 },

@@ -55,8 +55,9 @@ namespace Host
             follower.speed = 10f;
             follower.tweenPos = tween;
 
-            // The arrow rain rides with the camera, off screen to the left (it mirrors itself to the enemies' side).
-            GameObject rain = Prefabs.Child(go.transform, "RainArrow", new Vector3(-20f, 8f, 10f));
+            // The arrow rain rides with the camera, off screen to the left (it mirrors itself to the enemies' side);
+            // within two screen widths of the camera, past which ArrowController drops an arrow.
+            GameObject rain = Prefabs.Child(go.transform, "RainArrow", new Vector3(-15f, 8f, 10f));
             RainArrow = rain.AddComponent<RainArrow>();
             RainArrow.countArrow = 3;
             Prefabs.Child(rain.transform, "Group1", new Vector3(0f, 1.5f, 0f));
@@ -208,7 +209,7 @@ namespace Host
             CharacterTargetController target = dummy.AddComponent<CharacterTargetController>();
             target.skeletonAnimation = skeleton;
             target.boneName = "target";
-            GameObject head = Prefabs.Child(dummy.transform, "Head", new Vector3(0f, 2.6f, 0f));
+            GameObject head = Prefabs.Child(dummy.transform, "Head", new Vector3(0f, 1.7f, 0f));
 
             // The crown rides above that figure's head.
             GameObject crown = Prefabs.Child(decor.transform, "Crown", Vector3.zero);

@@ -276,6 +276,7 @@ namespace Host
 
             Button(t, ui, "PressedSettingBtnMainPanel");
             Button(t, ui, "PressedWatchAdsBonusMainPanel");
+            Button(t, ui, "PressedVipPackBtnMainPanel");
 
             GameObject beginnerIcon = Obj("BeginnerPackIcon", t);
             ui.iconBeginnerPack = beginnerIcon;
@@ -446,6 +447,7 @@ namespace Host
             ui.backBtnWinGame = Obj("BackWin", t, false);
             GameObject back = Button(ui.backBtnWinGame.transform, ui, "PressedBackWinGame");
             lang.backBtnWinGame = Label("BackWinText", back.transform);
+            Button(t, ui, "PressedShareWinGame");
 
             ui.coinJumps = new GameObject[5];
             for (int i = 0; i < ui.coinJumps.Length; i++)
@@ -479,6 +481,7 @@ namespace Host
             lang.replayEndLose = Label("ReplayText", replay.transform);
             GameObject back = Button(t, ui, "PressedBackLoseGame");
             lang.backLoseGame = Label("BackLoseText", back.transform);
+            Button(t, ui, "PressedShareLoseGame");
 
             crossLose = Sprite("LoseIcon", Obj("LoseIconHolder", t).transform);
         }
@@ -587,6 +590,7 @@ namespace Host
         {
             GameObject panel = Panel("RatePanel");
             rate.ratePanel = panel;
+            Button(panel.transform, rate, "PressedRateNowBtn");
             Button(panel.transform, rate, "PressedLaterBtn");
             Button(panel.transform, rate, "PressedBackBtn");
         }
@@ -601,7 +605,11 @@ namespace Host
         /// </summary>
         static void HookCrossPromotion()
         {
-            CrossPromotionManager cross = Obj("CrossPromotionManager", root).AddComponent<CrossPromotionManager>();
+            CrossPromotionManager cross = GameScene.CrossPromotion;
+            if (cross == null)
+            {
+                cross = Obj("CrossPromotionManager", root).AddComponent<CrossPromotionManager>();
+            }
             cross.sprIconRevive = crossRevive;
             cross.sprIconWinGame = crossWin;
             cross.sprIconLoseGame = crossLose;

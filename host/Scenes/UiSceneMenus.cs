@@ -24,6 +24,8 @@ namespace Host
             // the content it moves.
             GameObject scroll = Obj("ScrollView", t, 0f, -500f);
             SuperScrollView scrollView = scroll.AddComponent<SuperScrollView>();
+            // A finger drags the list inside the band the characters stand in (UIScrollView moves the content).
+            scroll.AddComponent<UIScrollView>().dragSize = new Vector2(1080f, 400f);
             GameObject content = Obj("Content", scroll.transform);
             UICenterOnChild center = content.AddComponent<UICenterOnChild>();
             SkinController[] skins = GameController.instance.skins;
@@ -37,24 +39,45 @@ namespace Host
             SetPrivate(scrollView, "shopUIController", shop);
             shop.superScrollView = scrollView;
 
-            GameObject upgradeDamage = Obj("UpgradeDamage", t);
-            lang.upgradeDmg = Label("UpgradeDamageText", upgradeDamage.transform);
-            GameObject upgradeHealth = Obj("UpgradeHealth", t);
-            lang.upgradeHealth = Label("UpgradeHealthText", upgradeHealth.transform);
+            // The shown character's stats, each with its level and upgrade button (its price in diamonds).
+            shop.damageTxt = Label("DamageText", t);
+            shop.damageLevelTxt = Label("DamageLevelText", t);
+            shop.upgradeDamageBtn = Button(t, shop, "PressedUpgradeDamageBtn");
+            lang.upgradeDmg = Label("UpgradeDamageText", shop.upgradeDamageBtn.transform);
+            shop.costUpgradeDamageTxt = Label("UpgradeDamageCostText", shop.upgradeDamageBtn.transform);
+            shop.healthTxt = Label("HealthText", t);
+            shop.healthLevelTxt = Label("HealthLevelText", t);
+            shop.upgradeHealthBtn = Button(t, shop, "PressedUpgradeHealthBtn");
+            lang.upgradeHealth = Label("UpgradeHealthText", shop.upgradeHealthBtn.transform);
+            shop.costUpgradeHealthTxt = Label("UpgradeHealthCostText", shop.upgradeHealthBtn.transform);
+
+            // The shown character's price, or its equip button once owned.
+            shop.buyByGoldBtn = Button(t, shop, "PressedBuyByGoldBtn");
+            shop.costByGoldTxt = Label("CostByGoldText", shop.buyByGoldBtn.transform);
+            shop.buyByMoneyBtn = Button(t, shop, "PressedBuyByMoneyBtn");
+            shop.costByMoneyTxt = Label("CostByMoneyText", shop.buyByMoneyBtn.transform);
+            shop.watchAdsBtn = Button(t, shop, "PressedWatchAdsBtn");
+            Label("WatchAdsText", shop.watchAdsBtn.transform, "Watch video");
+            shop.special = Obj("Special", t);
+            shop.specialTxt = Label("SpecialText", shop.special.transform);
+            shop.equipBtn = Button(t, shop, "PressedEquipBtn");
+            shop.equipTxt = Label("EquipText", shop.equipBtn.transform);
 
             // The upgrade effect jumps from the preview to the upgraded stat.
             GameObject jump = Obj("EffectJump", t, 6f, 376f, false);
             jump.AddComponent<ParticleSystem>();
             EffectJump effectJump = jump.AddComponent<EffectJump>();
             effectJump.shop = shop;
+            shop.effectJump = effectJump;
 
             GameObject back = Button(t, ui, "PressedBackBtnShopPanel");
             lang.backShop = Label("BackShopText", back.transform);
         }
 
         /// <summary>
-        /// A character in the shop list. Prices come from the skin: costByGold is its gold price, costByMoney its
-        /// diamond price and sku its store product (SkinController.money); skins 2, 5, 7 and 9 are won elsewhere.
+        /// A character in the shop list. Its price comes from the skin: costByGold is the skin's gold price and sku
+        /// its store product (SkinController.money) for a skin sold for money, with costByMoney the price shown on
+        /// the store button (whole dollars, by quality); skins 5, 7 and 9 are won elsewhere (specialStr says where).
         /// </summary>
         static CharacterUI CharacterSlot(Transform content, int id, SkinController skin)
         {
@@ -64,8 +87,8 @@ namespace Host
             c.ID = id;
             c.idAnim = skin.idAnim;
             c.costByGold = skin.gold;
-            c.costByMoney = skin.diamond;
             c.sku = skin.money;
+            c.costByMoney = skin.money != "" ? skin.quality : 0;
             c.own = Obj("Own", go.transform, false);
             c.unOwn = Obj("UnOwn", go.transform);
             c.isPlaying = Obj("Playing", go.transform, false);
@@ -75,13 +98,9 @@ namespace Host
             c.strokeUnOwn.localScale = Vector3.zero;
             switch (id)
             {
-                case 2:
-                    c.isSpecial = true;
-                    c.specialStr = "Starter pack";
-                    break;
                 case 5:
                     c.isSpecial = true;
-                    c.specialStr = "Watch 5 ads";
+                    c.specialStr = "Watch 5 videos";
                     break;
                 case 7:
                 case 9:
@@ -116,11 +135,15 @@ namespace Host
 
             GameObject diamondTab = Button(t, shop, "PressedTabDiamond");
             shop.pickDiamond = Obj("DiamondTabPick", diamondTab.transform, false);
+            Label("DiamondPickText", shop.pickDiamond.transform, "Diamonds");
             shop.unPickDiamond = Obj("DiamondTabUnPick", diamondTab.transform);
+            Label("DiamondUnPickText", shop.unPickDiamond.transform, "Diamonds");
 
             GameObject packTab = Button(t, shop, "PressedTabPack");
             shop.pickPack = Obj("PackTabPick", packTab.transform, false);
+            Label("PackPickText", shop.pickPack.transform, "Packs");
             shop.unPickPack = Obj("PackTabUnPick", packTab.transform);
+            Label("PackUnPickText", shop.unPickPack.transform, "Packs");
 
             shop.boardCoin = Obj("CoinBoard", t);
             lang.bestDealCoin = Label("BestDealCoinText", shop.boardCoin.transform);
@@ -131,7 +154,7 @@ namespace Host
             }
 
             shop.boardItem = Obj("ItemBoard", t, false);
-            for (int i = 1; i <= 5; i++)
+            for (int i = 1; i <= 6; i++)
             {
                 Button(shop.boardItem.transform, shop, "PressedBuyItem" + i);
             }
@@ -195,6 +218,7 @@ namespace Host
             for (int i = 0; i < gifts.Length; i++)
             {
                 spin.giftRewards[i] = Obj("Gift" + gifts[i], gift.transform, false);
+                Label("GiftRewardText", spin.giftRewards[i].transform, gifts[i]);
             }
             spin.amountGiftReward = Label("GiftRewardAmountText", gift.transform);
             Button(gift.transform, spin, "PressedOkGiftReward");

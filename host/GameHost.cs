@@ -23,6 +23,7 @@ namespace Host
         public void Start()
         {
             Engine.Reset();
+            GUI.LastText = null;
             PlayerPrefs.DeleteAll();
             UnityEngine.Random.InitState(seed);
             SceneManager.Register(0, BootScene.Build);
@@ -173,6 +174,11 @@ namespace Host
                 }
             }
             panels.AddRange(labels);
+            // The immediate-mode label drawn last (OnGUI), such as the FPS counter.
+            if (!string.IsNullOrEmpty(GUI.LastText))
+            {
+                panels.Add("GUI: " + GUI.LastText);
+            }
             return string.Join("\n", panels);
         }
 

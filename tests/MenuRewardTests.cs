@@ -311,10 +311,14 @@ namespace Tests
         public void DailyBonus_OpensAfterTheFirstRoundAndClaimPaysToday()
         {
             GameHost host = Menu();
-            GameController.instance.countPlay = 0;
-            DailyBonusManager.instance.OnStart(false);
+            host.Press("UIManager.PressedTapToPlayMainPanel");
+            host.Wait(2);
+            // The round ends as the revive countdown ends it.
+            UIManager.instance.OnLoseGame();
+            Manager.instance.OnLoseGame();
             host.Wait(0.6f);
             string screen = host.Show();
+            Assert.Contains("panel: EndLosePanel", screen);
             Assert.Contains("panel: DailyBonusPanel", screen);
             Assert.Contains("DayText1: Today", screen);
             Assert.Contains("DayText2: Day 2", screen);

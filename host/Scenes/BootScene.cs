@@ -50,7 +50,7 @@ namespace Host
 
         /// <summary>
         /// Fourteen skins. Prices: gold is the price in gold (0 when the skin is not sold for gold), money the
-        /// store product id of a skin sold for money, diamond a price in diamonds (its upgrade basis). Skins 2
+        /// store product id of a skin sold for money, diamond the price in diamonds of each of its shop upgrades. Skins 2
         /// (starter pack), 5 (five watched ads), 7 and 9 (daily bonus) are given by the game.
         /// </summary>
         static SkinController[] MakeSkins()
@@ -58,20 +58,20 @@ namespace Host
             // name, quality, damage, gold, diamond, money, arrow kind, multi-arrow kind, helmet blocks (0 = none)
             object[][] table =
             {
-                new object[] { "Archer", 1, 1.5f, 0, 5, "", "", "", 0 },
-                new object[] { "Hunter", 1, 1.8f, 1500, 10, "", "", "", 0 },
-                new object[] { "Aborigine", 2, 2f, 0, 20, "buyaboriginal", "", "", 0 },
-                new object[] { "Ninja", 2, 2.2f, 3000, 20, "", "", "", 0 },
-                new object[] { "Actor", 2, 2.2f, 0, 20, "buyactor", "", "double-discrete", 0 },
-                new object[] { "Pirate", 2, 2.4f, 0, 20, "", "", "", 1 },
-                new object[] { "Jungle Man", 3, 2.6f, 0, 30, "buyjungleman", "bind", "", 0 },
-                new object[] { "Viking", 3, 2.8f, 0, 30, "", "", "", 2 },
-                new object[] { "Aztec Man", 3, 3f, 0, 30, "buyaztecman", "stun", "", 0 },
-                new object[] { "Samurai", 4, 3.2f, 0, 40, "", "", "double-together", 2 },
-                new object[] { "Frostfire Man", 4, 3.4f, 0, 40, "buyfrosfireman", "ice", "", 0 },
-                new object[] { "Knight", 4, 3.6f, 8000, 40, "", "", "triple-discrete", 3 },
-                new object[] { "Devil Man", 5, 4f, 0, 50, "buydevilman", "fire", "", 0 },
-                new object[] { "Jakk", 5, 4.5f, 0, 50, "buyjakk", "bomb", "triple-together", 0 },
+                new object[] { "Archer", 1, 1.5f, 0, 1, "", "", "", 0 },
+                new object[] { "Hunter", 1, 1.8f, 1500, 1, "", "", "", 0 },
+                new object[] { "Aborigine", 2, 2f, 0, 2, "buyaboriginal", "", "", 0 },
+                new object[] { "Ninja", 2, 2.2f, 3000, 2, "", "", "", 0 },
+                new object[] { "Actor", 2, 2.2f, 0, 2, "buyactor", "", "double-discrete", 0 },
+                new object[] { "Pirate", 2, 2.4f, 0, 2, "", "", "", 1 },
+                new object[] { "Jungle Man", 3, 2.6f, 0, 3, "buyjungleman", "bind", "", 0 },
+                new object[] { "Viking", 3, 2.8f, 0, 3, "", "", "", 2 },
+                new object[] { "Aztec Man", 3, 3f, 0, 3, "buyaztecman", "stun", "", 0 },
+                new object[] { "Samurai", 4, 3.2f, 0, 4, "", "", "double-together", 2 },
+                new object[] { "Frostfire Man", 4, 3.4f, 0, 4, "buyfrosfireman", "ice", "", 0 },
+                new object[] { "Knight", 4, 3.6f, 8000, 4, "", "", "triple-discrete", 3 },
+                new object[] { "Devil Man", 5, 4f, 0, 5, "buydevilman", "fire", "", 0 },
+                new object[] { "Jakk", 5, 4.5f, 0, 5, "buyjakk", "bomb", "triple-together", 0 },
             };
             SkinController[] skins = new SkinController[table.Length];
             for (int i = 0; i < table.Length; i++)

@@ -355,7 +355,11 @@ namespace Host
         {
             GameObject root = new GameObject("Coin");
             root.AddComponent<SpriteRenderer>();
-            root.AddComponent<Rigidbody2D>();
+            // Light and floaty: the kill's push (a force of about 100-140 up) pops it a few units up and it settles
+            // back near the kill before it homes in (a pooled coin keeps its velocity, so a heavy fall would grow).
+            Rigidbody2D body = root.AddComponent<Rigidbody2D>();
+            body.mass = 0.5f;
+            body.gravityScale = 0.3f;
             TweenScale scale = root.AddComponent<TweenScale>();
             scale.from = Vector3.one;
             scale.to = Vector3.one * 1.5f;

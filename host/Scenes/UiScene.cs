@@ -429,7 +429,13 @@ namespace Host
             // Fireworks after a win at full hp.
             GameObject fireworks = Obj("Fireworks", t, false);
             ui.fxWin = fireworks;
-            fireworks.AddComponent<AudioSource>();
+            // Its bang (a blank clip of the burst's length), replayed with each burst.
+            AudioClip bang = new AudioClip();
+            bang.name = "firework";
+            bang.length = 1f;
+            AudioSource bangSource = fireworks.AddComponent<AudioSource>();
+            bangSource.clip = bang;
+            bangSource.playOnAwake = false;
             FireWorkController fireWork = fireworks.AddComponent<FireWorkController>();
             fireWork.fireWork1 = Fx("Firework", fireworks.transform).gameObject;
             SetPrivate(fireWork, "isPlayOnFirst", true);
@@ -536,6 +542,8 @@ namespace Host
             GameObject board = Obj("BeginnerPackBoard", panel.transform, 0f, 76f);
             ui.boardBeginnerPack = Tween<TweenPosition>(board);
             ui.animBeginnerPack = Character("BeginnerPackCharacter", board.transform);
+            // What PressedBuyNowBeginnerPack grants once paid.
+            Label("BeginnerPackText", board.transform, GameController.instance.skins[2].nameBoss + ", 10 Heal, 10 Shield, 10 Arrow rain, 10000 gold");
             Button(board.transform, ui, "PressedBuyNowBeginnerPack");
             Button(board.transform, ui, "PressedBackBtnBeginnerPack");
         }
@@ -551,6 +559,8 @@ namespace Host
             noti.character = Obj("BonusCharacter", t, false);
             noti.characterChildWatchAds = Obj("WatchAdsCharacter", noti.character.transform, false);
             noti.characterChildDailyBonus = Obj("DailyBonusCharacter", noti.character.transform, false);
+            Label("WatchAdsCharacterText", noti.characterChildWatchAds.transform, GameController.instance.skins[5].nameBoss);
+            Label("DailyBonusCharacterText", noti.characterChildDailyBonus.transform, GameController.instance.skins[9].nameBoss);
             Button(noti.character.transform, noti, "PressedEquipButton");
 
             // The online gifts and the item bonuses share one board.
@@ -560,6 +570,12 @@ namespace Host
             noti.itemBonus1 = Obj("ItemBonus1", noti.onlineGift.transform, false);
             noti.itemBonus2 = Obj("ItemBonus2", noti.onlineGift.transform, false);
             noti.itemBonus3 = Obj("ItemBonus3", noti.onlineGift.transform, false);
+            // What each board gives, as UIManager.PressedGiftBtnMainPanel and Manager.BonusItem grant it.
+            Label("OnlineGiftHealShieldText", noti.onlineGiftChild1.transform, "+1 Heal +1 Shield");
+            Label("OnlineGiftArrowPierceText", noti.onlineGiftChild2.transform, "+1 Arrow rain +1 Pierce");
+            Label("ItemBonus1Text", noti.itemBonus1.transform, "+3 Pierce");
+            Label("ItemBonus2Text", noti.itemBonus2.transform, "+3 Heal");
+            Label("ItemBonus3Text", noti.itemBonus3.transform, "+3 Shield");
 
             Button(t, noti, "PressedBackButton");
         }

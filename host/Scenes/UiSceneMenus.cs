@@ -238,9 +238,13 @@ namespace Host
             GameObject music = Button(t, setting, "PressedMusicBtn");
             setting.musicOn = Obj("MusicOn", music.transform);
             setting.musicOff = Obj("MusicOff", music.transform, false);
+            Label("MusicOnText", setting.musicOn.transform, "Music on");
+            Label("MusicOffText", setting.musicOff.transform, "Music off");
             GameObject sound = Button(t, setting, "PressedSoundBtn");
             setting.soundOn = Obj("SoundOn", sound.transform);
             setting.soundOff = Obj("SoundOff", sound.transform, false);
+            Label("SoundOnText", setting.soundOn.transform, "Sound on");
+            Label("SoundOffText", setting.soundOff.transform, "Sound off");
 
             GameObject language = Obj("Language", t);
             setting.language = new GameObject[]
@@ -249,12 +253,18 @@ namespace Host
                 Obj("Russian", language.transform, false),
                 Obj("German", language.transform, false)
             };
+            Label("EnglishText", setting.language[0].transform, "English");
+            Label("RussianText", setting.language[1].transform, "Русский");
+            Label("GermanText", setting.language[2].transform, "Deutsch");
             setting.leftBtnlanguage = Obj("LanguageLeft", language.transform);
             Button(setting.leftBtnlanguage.transform, setting, "PressedLeftBtnLanguage");
             setting.rightBtnlanguage = Obj("LanguageRight", language.transform);
             Button(setting.rightBtnlanguage.transform, setting, "PressedRightBtnLanguage");
 
-            lang.restorePurchase = Label("RestorePurchaseText", Obj("RestorePurchase", t).transform);
+            GameObject restore = Button(t, GameScene.Store, "RestorePurchases");
+            lang.restorePurchase = Label("RestorePurchaseText", restore.transform);
+            // Nothing in the code opens the rate panel: its button sits here.
+            Label("RateText", Button(t, rate, "DisplayRatePanel").transform, "Rate us");
             lang.moreGame = Label("MoreGameText", Obj("MoreGame", t).transform);
 
             GameObject back = Button(t, setting, "PressedBackBtn");
@@ -465,6 +475,8 @@ namespace Host
                 child.nameBlackList = Label("BlackListBossText" + n, rowBoard.transform);
                 child.defeat = Obj("Defeated", rowBoard.transform, false);
                 child.unDefeat = Obj("NotDefeated", rowBoard.transform);
+                Label("DefeatedText" + n, child.defeat.transform, "Defeated");
+                Label("NotDefeatedText" + n, child.unDefeat.transform, "Not defeated");
             }
 
             list.lockObj = Obj("Lock", t);

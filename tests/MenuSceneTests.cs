@@ -120,11 +120,12 @@ namespace Tests
         }
 
         [Theory]
+        // Stops, first then second: 1 then 0, 0 then 1, 2 then 1, 3 then 0, 0 then 3.
         [InlineData(1)]
         [InlineData(2)]
         [InlineData(3)]
-        [InlineData(5)]
         [InlineData(8)]
+        [InlineData(12)]
         public void BossList_EachSpinPaysTheGiftItStopsOnAndTheSecondNeverRepeatsTheFirst(int seed)
         {
             GameHost host = Menu(seed);

@@ -102,7 +102,9 @@ namespace Host
 
         /// <summary>
         /// A stick man: root, child 0 the figure with its controller and parts, child 1 its platform (Ground).
-        /// The figure's origin is its hips (the arrow rain aims at it): feet 0.75 below, head top 2.15 above.
+        /// The figure's origin is its feet (CameraFollower frames the player diffYFromCam above them), 5.4 units
+        /// tall: enemies aim 4 above a player's origin (EnemyController), the upper body; the arrow rain aims at
+        /// an enemy's origin, its groups 1.5 apart reaching the body from the feet up.
         /// The root's position is where the tutorial round places it (the code positions it otherwise).
         /// </summary>
         public static GameObject StickMan(string name, TypeStickMan type, Vector3 rootPosition, GameObject healthBar,
@@ -179,49 +181,49 @@ namespace Host
 
             // Aim rig: the centre turns to the aim angle around the chest; the bow and the nocked arrow ride on it.
             Transform t = figure.transform;
-            controller.chest = Child(t, "chest", new Vector3(0f, 0.9f, 0f)).transform;
-            controller.centre = Child(t, "centre", new Vector3(0f, 0.9f, 0f)).transform;
+            controller.chest = Child(t, "chest", new Vector3(0f, 3.4f, 0f)).transform;
+            controller.centre = Child(t, "centre", new Vector3(0f, 3.4f, 0f)).transform;
             controller.torso_target = Child(controller.centre, "torso_target", new Vector3(1f, 0f, 0f)).transform;
             controller.bowParent = Child(controller.centre, "bowParent", new Vector3(0.6f, 0f, 0f)).transform;
             controller.arrowParent = Child(controller.centre, "arrowParent", new Vector3(0.6f, 0f, 0f)).transform;
-            controller.headParent = Child(t, "headParent", new Vector3(0f, 1.7f, 0f)).transform;
+            controller.headParent = Child(t, "headParent", new Vector3(0f, 4.85f, 0f)).transform;
 
             // Hit boxes: the body and the head (a head hit is a headshot).
-            GameObject body = Child(t, "Body", new Vector3(0f, 0.2f, 0f));
+            GameObject body = Child(t, "Body", new Vector3(0f, 2.15f, 0f));
             body.tag = "StickMan";
             body.layer = StickManLayer;
-            Trigger<BoxCollider2D>(body).size = new Vector2(0.9f, 1.9f);
+            Trigger<BoxCollider2D>(body).size = new Vector2(1f, 4.3f);
             body.AddComponent<BodyPart>().stickMan = controller;
-            GameObject head = Child(t, "Head", new Vector3(0f, 1.7f, 0f));
+            GameObject head = Child(t, "Head", new Vector3(0f, 4.85f, 0f));
             head.tag = "StickMan";
             head.layer = StickManLayer;
-            Trigger<CircleCollider2D>(head).radius = 0.45f;
+            Trigger<CircleCollider2D>(head).radius = 0.55f;
             head.AddComponent<BodyPart>().stickMan = controller;
 
             // Effects.
-            GameObject freeze = Child(t, "EffectFreeze", new Vector3(0f, 0.4f, 0f));
+            GameObject freeze = Child(t, "EffectFreeze", new Vector3(0f, 2.2f, 0f));
             freeze.AddComponent<SpriteRenderer>();
             freeze.SetActive(false);
             controller.effectFreeze = freeze;
-            GameObject bind = Child(t, "EffectBind", new Vector3(0f, 0.4f, 0f));
+            GameObject bind = Child(t, "EffectBind", new Vector3(0f, 2.2f, 0f));
             bind.AddComponent<SpriteRenderer>();
             bind.SetActive(false);
             controller.effectBind = bind;
-            controller.effectSmallFire = Particles(t, "EffectSmallFire", new Vector3(0f, 0.4f, 0f), false);
-            controller.effectDeadFire = Particles(t, "EffectDeadFire", new Vector3(0f, 0.4f, 0f), false);
-            controller.effectHeal = Particles(t, "EffectHeal", new Vector3(0f, 0.4f, 0f), false);
-            controller.effectStun = Particles(t, "EffectStun", new Vector3(0f, 2.3f, 0f), false);
-            GameObject shield = Child(t, "EffectShield", new Vector3(0f, 0.6f, 0f));
+            controller.effectSmallFire = Particles(t, "EffectSmallFire", new Vector3(0f, 2.2f, 0f), false);
+            controller.effectDeadFire = Particles(t, "EffectDeadFire", new Vector3(0f, 2.2f, 0f), false);
+            controller.effectHeal = Particles(t, "EffectHeal", new Vector3(0f, 2.2f, 0f), false);
+            controller.effectStun = Particles(t, "EffectStun", new Vector3(0f, 5.6f, 0f), false);
+            GameObject shield = Child(t, "EffectShield", new Vector3(0f, 2.7f, 0f));
             shield.tag = "Shield";
             shield.layer = StickManLayer;
-            Trigger<CircleCollider2D>(shield).radius = 1.6f;
+            Trigger<CircleCollider2D>(shield).radius = 2.9f;
             shield.AddComponent<BodyPart>().stickMan = controller;
             Particles(shield.transform, "Spark", Vector3.zero, true);
             shield.SetActive(false);
             controller.effectShield = shield;
 
             // Child 1: the platform the figure stands on.
-            GameObject platform = Child(root.transform, "Platform", new Vector3(0f, -1f, 0f));
+            GameObject platform = Child(root.transform, "Platform", new Vector3(0f, -0.25f, 0f));
             platform.tag = "Ground";
             Trigger<BoxCollider2D>(platform).size = new Vector2(2.2f, 0.5f);
             platform.AddComponent<SpriteRenderer>();

@@ -376,8 +376,8 @@ namespace Host
             Transform t = panel.transform;
             ReviveController revive = panel.AddComponent<ReviveController>();
             revive.revivePanel = panel;
-            // The "no thanks" button shows after 3 s; the offer runs out after 5.
-            SetPrivate(revive, "timeCountDown", 5f);
+            // The "no thanks" button shows after 3 s; the offer runs out after 10.
+            SetPrivate(revive, "timeCountDown", 10f);
             revive.time = Label("ReviveTimeText", t);
             revive.progress = Sprite("ReviveProgress", t);
             lang.continueTitle = Label("ContinueTitleText", t);

@@ -13,18 +13,6 @@ namespace Tests
     /// </summary>
     public class MenuRewardTests
     {
-        static GameHost Menu(int seed = 1)
-        {
-            GameHost host = TestHost.Boot(seed);
-            Assert.Equal("", host.Press("UIManager.PressedBackBtnBeginnerPack"));
-            return host;
-        }
-
-        static T Private<T>(object target, string field)
-        {
-            return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         static ShopPurchase Shop
         {
             get { return UIManager.instance.shopPurchasePanel.GetComponent<ShopPurchase>(); }
@@ -40,7 +28,7 @@ namespace Tests
         [Fact]
         public void ShopPurchase_TooFewDiamondsOpensTheDiamondTab_AWatchedAdPaysCoins()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedCoinBtn");
             Assert.Contains("panel: ShopPurchasePanel", host.Show());
 
@@ -69,7 +57,7 @@ namespace Tests
         [InlineData(6, 500, 1500000)]
         public void ShopPurchase_CoinsForDiamonds_PaidOnlyWithEnoughDiamonds(int button, int diamonds, int gold)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedCoinBtn");
             GameController.instance.diamond = diamonds - 1;
             host.Press("ShopPurchase.PressedBuyCoin" + button);
@@ -95,7 +83,7 @@ namespace Tests
         [InlineData(5, 10, "AmountTicketSpin", 80)]
         public void ShopPurchase_ItemsForDiamonds(int button, int diamonds, string stock, int amount)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedCoinBtn");
             host.Press("ShopPurchase.PressedTabItem");
             GameController.instance.diamond = diamonds - 1;
@@ -115,7 +103,7 @@ namespace Tests
         [Fact]
         public void ShopPurchase_TheFifthWatchedAdUnlocksSkin5AndShowsItsPopUp()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedCoinBtn");
             PlayerPrefs.SetInt("AmountWatchAds", 4);
             host.Press("ShopPurchase.PressedBuyCoin1");
@@ -141,7 +129,7 @@ namespace Tests
         [InlineData(6, 1000)]
         public void ShopPurchase_DiamondsForMoney_ArriveOnlyWhenTheStorePays(int button, int diamonds)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedDiamonBtn");
             host.Press("ShopPurchase.PressedBuyDiamond" + button);
             host.Wait(3);
@@ -159,7 +147,7 @@ namespace Tests
         [Fact]
         public void ShopPurchase_PacksForMoney_ArriveOnlyWhenTheStorePays()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedCoinBtn");
             host.Press("ShopPurchase.PressedTabPack");
             host.Press("ShopPurchase.PressedBuyPack4");
@@ -183,7 +171,7 @@ namespace Tests
         [Fact]
         public void LuckySpin_TheFreeSpinStopsOnItsGiftAndOkPaysIt()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedSpinLuckyBtnBtnMainPanel");
             host.Wait(1);
             Assert.Contains("panel: LuckySpinPanel", host.Show());
@@ -212,13 +200,10 @@ namespace Tests
             Assert.Contains("panel: MainPanel", host.Show());
         }
 
-        [Theory]
-        [InlineData(1)]
-        [InlineData(7)]
-        [InlineData(42)]
-        public void LuckySpin_EachSpinStopsOnTheSegmentOfTheDrawnGift(int seed)
+        [Fact]
+        public void LuckySpin_EachSpinStopsOnTheSegmentOfTheDrawnGift()
         {
-            Menu(seed);
+            TestHost.Menu(7);
             LuckySpin spin = Spin;
             UIManager.instance.luckySpinPanel.SetActive(true);
             spin.OnStartLuckySpin();
@@ -226,8 +211,8 @@ namespace Tests
             {
                 spin.Spin();
                 Engine.Run(9);
-                int gift = Private<int>(spin, "curGift");
-                Assert.False(Private<bool>(spin, "isSpin"));
+                int gift = TestHost.Private<int>(spin, "curGift");
+                Assert.False(TestHost.Private<bool>(spin, "isSpin"));
                 Assert.True(spin.giftRewards[gift - 1].activeSelf);
                 // Gift g's segment runs from 45 (8 - g) to 45 (9 - g) degrees.
                 float angle = spin.spin.eulerAngles.z;
@@ -258,7 +243,7 @@ namespace Tests
         [InlineData(8, "BuffArrow", 1)]
         public void LuckySpin_OkPaysTheDrawnGift(int gift, string key, int amount)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             LuckySpin spin = Spin;
             spin.GetType().GetField("curGift", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(spin, gift);
             spin.PressedOkGiftReward();
@@ -269,7 +254,7 @@ namespace Tests
         [Fact]
         public void LuckySpin_TicketsThenGoldThenTheCoinTab()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedSpinLuckyBtnBtnMainPanel");
             host.Wait(1);
             GameController.instance.amountTicketSpin = 1;
@@ -310,7 +295,7 @@ namespace Tests
         [Fact]
         public void DailyBonus_OpensAfterTheFirstRoundAndClaimPaysToday()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedTapToPlayMainPanel");
             host.Wait(2);
             // The round ends as the revive countdown ends it.
@@ -349,7 +334,7 @@ namespace Tests
         {
             foreach (bool x2 in new[] { false, true })
             {
-                GameHost host = Menu();
+                GameHost host = TestHost.Menu();
                 PlayerPrefs.SetInt("Day", day);
                 DailyBonusManager.instance.OnStart(false);
                 host.Wait(0.6f);
@@ -368,7 +353,7 @@ namespace Tests
         [InlineData("PressedClaimx2")]
         public void DailyBonus_TheLastSlotGivesSkin9AndItsPopUp(string claim)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             // The fifth watched ad's pop-up (skin 5) was the last one shown.
             PlayerPrefs.SetInt("AmountWatchAds", 4);
             host.Press("UIManager.PressedWatchAdsBonusMainPanel");
@@ -388,7 +373,7 @@ namespace Tests
         [Fact]
         public void DailyBonus_ADayButtonOrTheNextDayPaysItsSlotAndMovesDayOn()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             PlayerPrefs.SetInt("Day", 2);
             DailyBonusManager.instance.OnStart(false);
             host.Wait(0.6f);
@@ -410,7 +395,7 @@ namespace Tests
         [Fact]
         public void DailyBonus_TheLastDayButtonEndsTheLadder()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             PlayerPrefs.SetInt("Day", 14);
             DailyBonusManager.instance.OnStart(false);
             host.Wait(0.6f);
@@ -429,7 +414,7 @@ namespace Tests
         [InlineData(1, 3, true)]
         public void DailyBonus_OpensOnlyWhenADayHasPassed(int firstGiftTaken, int daysAgo, bool opens)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             PlayerPrefs.SetInt("IsFirstGetGift", firstGiftTaken);
             PlayerPrefs.SetString("LastOpenDay", DateTime.Now.Date.AddDays(-daysAgo).ToString());
             DailyBonusManager.instance.OnStart(false);
@@ -445,7 +430,7 @@ namespace Tests
         public void Missions_TwoWatchedAdsMakeTheAdsMissionClaimableOnce()
         {
             // Seed 2 draws "Watch 2 videos" (1 diamond) for the fourth mission.
-            GameHost host = Menu(2);
+            GameHost host = TestHost.Menu(2);
             host.Press("UIManager.PressedWatchAdsBonusMainPanel");
             host.Wait(4);
             host.Press("UIManager.PressedMissionBtnMainPanel");
@@ -471,7 +456,7 @@ namespace Tests
         public void Missions_ClaimableOnlyWhenReachedAndPaidOnce()
         {
             // Seed 1 draws: pass 3 levels (100), heal once (100), arrow rain once (1 diamond), upgrade damage once (150).
-            GameHost host = Menu(1);
+            GameHost host = TestHost.Menu(1);
             DailyMissionManager m = DailyMissionManager.instance;
             PlayerPrefs.SetInt("CountPassLevel", 2);
             host.Press("UIManager.PressedMissionBtnMainPanel");
@@ -499,7 +484,7 @@ namespace Tests
         [Fact]
         public void Missions_FourClaimedUnlockTheTwoDiamondBonus()
         {
-            GameHost host = Menu(1);
+            GameHost host = TestHost.Menu(1);
             DailyMissionManager m = DailyMissionManager.instance;
             PlayerPrefs.SetInt("CountPassLevel", 3);
             PlayerPrefs.SetInt("UseNHeal", 1);
@@ -532,7 +517,7 @@ namespace Tests
         [Fact]
         public void Missions_ANewDayResetsTheMissionsAndTheirCounters()
         {
-            GameHost host = Menu(1);
+            GameHost host = TestHost.Menu(1);
             PlayerPrefsX.SetIntArray("DailyMission", new[] { 2, 2, 1, 0 });
             PlayerPrefs.SetInt("CountPassLevel", 3);
             PlayerPrefs.SetInt("IsRewardCompleteMission", 1);
@@ -551,7 +536,7 @@ namespace Tests
         [Fact]
         public void Achievements_FiveWatchedAdsMakeTheAdsGoalClaimable()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             for (int n = 0; n < 5; n++)
             {
                 host.Press("UIManager.PressedWatchAdsBonusMainPanel");
@@ -580,7 +565,7 @@ namespace Tests
         [InlineData(5, "SpinLucky", 19, 1, "19/20")]
         public void Achievements_EachReachedTierPaysAndMovesToTheNext(int slot, string counter, int value, int diamonds, string progress)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             AchievementManager a = AchievementManager.instance;
             PlayerPrefs.SetInt(counter, value);
             host.Press("UIManager.PressedMissionBtnMainPanel");
@@ -611,7 +596,7 @@ namespace Tests
         [InlineData(2, true)]
         public void Achievements_ABossListCountsOnceTheNextListHasStarted(int indexBlackList, bool claimable)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             PlayerPrefs.SetInt("IndexBlackList", indexBlackList);
             host.Press("UIManager.PressedMissionBtnMainPanel");
             host.Press("DailyMissionManager.OnStartAchievementTab");

@@ -14,18 +14,6 @@ namespace Tests
     /// </summary>
     public class MenuSceneTests
     {
-        static GameHost Menu(int seed = 1)
-        {
-            GameHost host = TestHost.Boot(seed);
-            Assert.Equal("", host.Press("UIManager.PressedBackBtnBeginnerPack"));
-            return host;
-        }
-
-        static T Private<T>(object target, string field)
-        {
-            return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         static GameObject Find(string name)
         {
             return Engine.AllGameObjects.First(go => go.name == name);
@@ -44,7 +32,7 @@ namespace Tests
         [Fact]
         public void BossList_TheMenuShowsTheCurrentListUnbeaten()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedBlackListMainPanel");
             host.Wait(1.5f);
             string screen = host.Show();
@@ -67,7 +55,7 @@ namespace Tests
         [Fact]
         public void BossList_AfterTheLastLevelTheRoulettePaysSpinsAgainAndTheNextListStarts()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             // The list's last level, in a later round of the session (so the daily bonus stays shut).
             GameController.instance.level = GameController.instance.endLv;
             GameController.instance.countPlay = 1;
@@ -107,7 +95,7 @@ namespace Tests
         [InlineData(3, 2)]
         public void BossList_BossesBelowTheLevelShowAsBeaten(int level, int beaten)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             GameController.instance.level = level;
             host.Press("UIManager.PressedBlackListMainPanel");
             BlackListUI list = UIManager.instance.blackListPanel.GetComponent<BlackListUI>();
@@ -128,13 +116,13 @@ namespace Tests
         [InlineData(12)]
         public void BossList_EachSpinPaysTheGiftItStopsOnAndTheSecondNeverRepeatsTheFirst(int seed)
         {
-            GameHost host = Menu(seed);
+            GameHost host = TestHost.Menu(seed);
             GameController.instance.level = GameController.instance.endLv + 1;
             UIManager.instance.OnCompleteBlackListPanel(true);
             host.Wait(1);
             host.Press("BlackListUI.PressedClaimBtn");
             host.Wait(10);
-            int first = Private<int>(Roulette, "giftRewarded");
+            int first = TestHost.Private<int>(Roulette, "giftRewarded");
             Assert.InRange(first, 0, 3);
             Assert.True(Roulette.rewardFrame[first].gameObject.activeSelf);
             Assert.Equal(RouletteGold[first], GameController.instance.gold);
@@ -143,7 +131,7 @@ namespace Tests
             host.Press("RewardBlackList.PressedSpinAgainCompleteBlackListPanel");
             Assert.True(Roulette.check[first].gameObject.activeSelf);
             host.Wait(10);
-            int second = Private<int>(Roulette, "giftRewarded");
+            int second = TestHost.Private<int>(Roulette, "giftRewarded");
             Assert.NotEqual(first, second);
             Assert.True(Roulette.rewardFrame[second].gameObject.activeSelf);
             Assert.Equal(RouletteGold[first] + RouletteGold[second], GameController.instance.gold);
@@ -157,7 +145,7 @@ namespace Tests
         [Fact]
         public void Gift_OpensWhenTheMinuteHasRunOutAndPays1000Gold()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             Assert.StartsWith("refused", host.Press("UIManager.PressedGiftBtnMainPanel"));
             Assert.Contains("GiftTimeText: 00 5", host.Show());
             host.Wait(58);
@@ -180,7 +168,7 @@ namespace Tests
         [InlineData(60, 60, 0, 1, 0, 0, "")]
         public void Gift_EachClaimPaysItsStepAndMovesUpTheLadder(int minutes, int next, int gold, int diamond, int healAndShield, int arrowAndPierce, string popUp)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             UIManager.instance.timeGift = minutes;
             PlayerPrefs.SetInt("TimeOfGift", minutes);
             // The countdown keeps running behind another panel; it opens on the main panel.
@@ -212,7 +200,7 @@ namespace Tests
         [Fact]
         public void Settings_LanguagesSoundAndMusic()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedSettingBtnMainPanel");
             host.Wait(1);
             string screen = host.Show();
@@ -260,7 +248,7 @@ namespace Tests
             try
             {
                 Application.systemLanguage = system;
-                GameHost host = Menu();
+                GameHost host = TestHost.Menu();
                 Assert.Equal(language, GameController.instance.language);
                 host.Press("UIManager.PressedSettingBtnMainPanel");
                 host.Wait(1);
@@ -281,7 +269,7 @@ namespace Tests
         [Fact]
         public void Settings_EveryLabelTheLanguageFillsChangesWithEachStep()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedSettingBtnMainPanel");
             host.Wait(1);
             List<UILabel> labels = typeof(LanguageManager).GetFields()
@@ -351,7 +339,7 @@ namespace Tests
         [Fact]
         public void PopUps_ItemBonusThenTheFifthAdsCharacterEquippedOnTheLosePanel()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedTapToPlayMainPanel");
             host.Wait(2);
             // The round ends as the revive countdown ends it; the daily bonus opens first.
@@ -382,7 +370,7 @@ namespace Tests
         [InlineData(false, "lose", 5)]
         public void PopUps_EquipWearsTheShownCharacterAndRedrawsOnlyTheOpenEndPanel(bool dailyBonus, string open, int skin)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             NotiPanel noti = UIManager.instance.notiPanel.GetComponent<NotiPanel>();
             UIManager.instance.endWinPanel.SetActive(open == "win");
             UIManager.instance.endLosePanel.SetActive(open == "lose");
@@ -411,7 +399,7 @@ namespace Tests
         [InlineData(6, true, "", "")]
         public void PopUps_TheItemBonusOfTheLevel(int level, bool isWin, string popUp, string stock)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             GameController.instance.level = level;
             Manager.instance.BonusItem(isWin);
             host.Wait(0.1f);
@@ -435,7 +423,7 @@ namespace Tests
         [InlineData("RateManager.PressedBackBtn")]
         public void RatePanel_LaterOrBackHidesIt(string button)
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             host.Press("UIManager.PressedSettingBtnMainPanel");
             host.Wait(1);
             host.Press("RateManager.DisplayRatePanel");
@@ -451,7 +439,7 @@ namespace Tests
         [Fact]
         public void SceneComponents_RunWhereTheSceneStandsThem()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             Assert.Contains("GUI: 16.7 ms (60 fps)", host.Show());
 
             // Clouds drift left and come back on the right.
@@ -488,7 +476,7 @@ namespace Tests
         [Fact]
         public void SceneComponents_FireworksReplayOnTheWinPanel()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             ParticleSystem firework = UIManager.instance.fxWin.GetComponent<FireWorkController>().fireWork1.GetComponent<ParticleSystem>();
             UIManager.instance.endWinPanel.SetActive(true);
             UIManager.instance.fxWin.SetActive(true);
@@ -504,7 +492,7 @@ namespace Tests
         [Fact]
         public void SceneComponents_TheShakePushesAgainstItsAngleForItsFramesThenSettles()
         {
-            GameHost host = Menu();
+            GameHost host = TestHost.Menu();
             Transform rig = ShakeCamera.instance.cam;
             ShakeCamera.instance.Shake(0.5f, 2, 90f);
             host.Wait(1 / 60f);

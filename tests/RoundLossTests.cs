@@ -187,7 +187,7 @@ namespace Tests
             var host = ReturningPlayer(level);
             EnemyController creep = Manager.instance.creep;
             host.Wait(0.1f);
-            Assert.Equal(wait, Private<float>(creep, "waitTime"), 3);
+            Assert.Equal(wait, TestHost.Private<float>(creep, "waitTime"), 3);
         }
 
         [Theory]
@@ -365,11 +365,6 @@ namespace Tests
             return condition();
         }
 
-        static T Private<T>(object target, string field)
-        {
-            return (T)typeof(EnemyController).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         /// <summary>
         /// Runs the enemy's wait with the game's random numbers seeded so that its next rolls (Random.Range(0,
         /// 100)) come out as given, and tells whether the fire roll passed (it draws) or failed (the wait restarts).
@@ -381,7 +376,7 @@ namespace Tests
             {
                 seed++;
             }
-            while (!Private<bool>(enemy, "isCountFire") || Private<bool>(enemy, "isFiring"))
+            while (!TestHost.Private<bool>(enemy, "isCountFire") || TestHost.Private<bool>(enemy, "isFiring"))
             {
                 host.Wait(1 / 60f);
             }
@@ -389,8 +384,8 @@ namespace Tests
             {
                 UnityEngine.Random.InitState(seed);
                 Engine.Frame();
-                if (Private<bool>(enemy, "isFiring")) return true;
-                if (!Private<bool>(enemy, "isCountFire")) return false;
+                if (TestHost.Private<bool>(enemy, "isFiring")) return true;
+                if (!TestHost.Private<bool>(enemy, "isCountFire")) return false;
             }
             throw new InvalidOperationException("no roll");
         }

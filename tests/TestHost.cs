@@ -1,7 +1,9 @@
+using System;
 using System.Reflection;
 using Host;
 using LormeTix.Services;
 using UnityEngine.Purchasing;
+using Xunit;
 
 namespace Tests
 {
@@ -23,6 +25,25 @@ namespace Tests
             host.Start();
             host.Wait(2);
             return host;
+        }
+
+        /// <summary>Boots to the main menu and closes the starter pack offer.</summary>
+        public static GameHost Menu(int seed = 1)
+        {
+            GameHost host = Boot(seed);
+            Assert.Equal("", host.Press("UIManager.PressedBackBtnBeginnerPack"));
+            return host;
+        }
+
+        /// <summary>Reads a private field of a game object (declared on its type or a base type).</summary>
+        public static T Private<T>(object target, string field)
+        {
+            Type type = target.GetType();
+            while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+            {
+                type = type.BaseType;
+            }
+            return (T)type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
         /// <summary>Runs the command lines and returns everything they printed.</summary>

@@ -377,7 +377,7 @@ namespace Host
             ReviveController revive = panel.AddComponent<ReviveController>();
             revive.revivePanel = panel;
             // The "no thanks" button shows after 3 s; the offer runs out after 10.
-            SetPrivate(revive, "timeCountDown", 10f);
+            Prefabs.SetPrivate(revive, "timeCountDown", 10f);
             revive.time = Label("ReviveTimeText", t);
             revive.progress = Sprite("ReviveProgress", t);
             lang.continueTitle = Label("ContinueTitleText", t);
@@ -401,7 +401,7 @@ namespace Host
             pause.pausePanel = panel;
             pause.time = Label("PauseTimeText", panel.transform);
             // Play resumes after a 3 s countdown.
-            SetPrivate(pause, "timeCountDown", 3f);
+            Prefabs.SetPrivate(pause, "timeCountDown", 3f);
         }
 
         // ---------------------------------------------------------------- end of a round
@@ -438,8 +438,8 @@ namespace Host
             bangSource.playOnAwake = false;
             FireWorkController fireWork = fireworks.AddComponent<FireWorkController>();
             fireWork.fireWork1 = Fx("Firework", fireworks.transform).gameObject;
-            SetPrivate(fireWork, "isPlayOnFirst", true);
-            SetPrivate(fireWork, "maxTimeSpawn", 2f);
+            Prefabs.SetPrivate(fireWork, "isPlayOnFirst", true);
+            Prefabs.SetPrivate(fireWork, "maxTimeSpawn", 2f);
 
             ui.watchAdsWinGame = Obj("WatchAdsWin", t);
             Tween<TweenScale>(ui.watchAdsWinGame);
@@ -622,22 +622,10 @@ namespace Host
         static void HookCrossPromotion()
         {
             CrossPromotionManager cross = GameScene.CrossPromotion;
-            if (cross == null)
-            {
-                cross = Obj("CrossPromotionManager", root).AddComponent<CrossPromotionManager>();
-            }
             cross.sprIconRevive = crossRevive;
             cross.sprIconWinGame = crossWin;
             cross.sprIconLoseGame = crossLose;
             cross.sprBannerSetting = crossSetting;
-        }
-
-        /// <summary>Sets a [SerializeField] private field, as the Inspector does.</summary>
-        static void SetPrivate(object target, string field, object value)
-        {
-            System.Reflection.FieldInfo info = target.GetType().GetField(field,
-                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-            info.SetValue(target, value);
         }
     }
 }

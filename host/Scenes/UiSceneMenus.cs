@@ -35,8 +35,8 @@ namespace Host
                 characters[i] = CharacterSlot(content.transform, i, skins[i]);
             }
             scrollView.characterUIs = characters;
-            SetPrivate(scrollView, "centerOnChild", center);
-            SetPrivate(scrollView, "shopUIController", shop);
+            Prefabs.SetPrivate(scrollView, "centerOnChild", center);
+            Prefabs.SetPrivate(scrollView, "shopUIController", shop);
             shop.superScrollView = scrollView;
 
             // The shown character's stats, each with its level and upgrade button (its price in diamonds).
@@ -500,9 +500,9 @@ namespace Host
             lang.getAReward = Label("GetARewardText", t);
             reward.rewardedColor = Rgb(1f, 1f, 1f);
             reward.unRewardedColor = Rgb(0.5f, 0.5f, 0.5f);
-            SetPrivate(reward, "goldBonus", new int[] { 150, 300, 500 });
-            SetPrivate(reward, "minRd", 20);
-            SetPrivate(reward, "maxRd", 24);
+            Prefabs.SetPrivate(reward, "goldBonus", new int[] { 150, 300, 500 });
+            Prefabs.SetPrivate(reward, "minRd", 20);
+            Prefabs.SetPrivate(reward, "maxRd", 24);
 
             // Four gifts, in the order RewardCompleteBlackList pays them: 150, 300, 500 gold, 1 diamond.
             GameObject content = Obj("Gifts", t);

@@ -295,12 +295,7 @@ namespace Tests
         [Fact]
         public void DailyBonus_OpensAfterTheFirstRoundAndClaimPaysToday()
         {
-            GameHost host = TestHost.Menu();
-            host.Press("UIManager.PressedTapToPlayMainPanel");
-            host.Wait(2);
-            // The round ends as the revive countdown ends it.
-            UIManager.instance.OnLoseGame();
-            Manager.instance.OnLoseGame();
+            GameHost host = TestHost.LoseFirstRound();
             host.Wait(0.6f);
             string screen = host.Show();
             Assert.Contains("panel: EndLosePanel", screen);

@@ -339,12 +339,8 @@ namespace Tests
         [Fact]
         public void PopUps_ItemBonusThenTheFifthAdsCharacterEquippedOnTheLosePanel()
         {
-            GameHost host = TestHost.Menu();
-            host.Press("UIManager.PressedTapToPlayMainPanel");
-            host.Wait(2);
-            // The round ends as the revive countdown ends it; the daily bonus opens first.
-            UIManager.instance.OnLoseGame();
-            Manager.instance.OnLoseGame();
+            // The daily bonus opens first.
+            GameHost host = TestHost.LoseFirstRound();
             host.Wait(1);
             host.Press("DailyBonusManager.PressedBackBtn");
             string screen = host.Show();

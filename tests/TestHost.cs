@@ -35,6 +35,17 @@ namespace Tests
             return host;
         }
 
+        /// <summary>Plays the first round from the menu for two seconds, then ends it lost, as the revive countdown ends it.</summary>
+        public static GameHost LoseFirstRound()
+        {
+            GameHost host = Menu();
+            host.Press("UIManager.PressedTapToPlayMainPanel");
+            host.Wait(2);
+            UIManager.instance.OnLoseGame();
+            Manager.instance.OnLoseGame();
+            return host;
+        }
+
         /// <summary>Reads a private field of a game object (declared on its type or a base type).</summary>
         public static T Private<T>(object target, string field)
         {

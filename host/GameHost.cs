@@ -151,7 +151,7 @@ namespace Host
 
         /// <summary>
         /// The screen: "panel: Name" for every active object named *Panel, then "label: text" for every
-        /// visible label, both in creation order.
+        /// visible label and "arrow: (x, y, z)" for every flying arrow's world position, both in creation order.
         /// </summary>
         public string Show()
         {
@@ -171,6 +171,11 @@ namespace Host
                     {
                         labels.Add(go.name + ": " + label.text);
                     }
+                }
+                ArrowController arrow = go.GetComponent<ArrowController>();
+                if (arrow != null && arrow.isFly)
+                {
+                    labels.Add("arrow: " + go.transform.position);
                 }
             }
             panels.AddRange(labels);

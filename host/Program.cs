@@ -14,11 +14,8 @@ namespace Host
             int seed = 0;
             for (int i = 0; i < args.Length; i++)
             {
-                if (args[i] == "--seed" && i + 1 < args.Length)
-                {
-                    seed = int.Parse(args[++i], CultureInfo.InvariantCulture);
-                }
-                else
+                if (args[i] != "--seed" || i + 1 >= args.Length
+                    || !int.TryParse(args[++i], NumberStyles.Integer, CultureInfo.InvariantCulture, out seed))
                 {
                     Console.Error.WriteLine("usage: Host [--seed N]");
                     return 2;

@@ -24,12 +24,20 @@ namespace Tests
             Assert.Contains("TutorialTitleText: Drag back and release to shoot", screen);
             Assert.Equal(2, Manager.instance.characterTF.childCount);
 
-            // The creep holds its fire while the tutorial shows.
+            // The creep holds its fire while the tutorial shows; the tutorial's demo shot flies, again and again,
+            // and falls short of it.
+            int demoShots = 0;
+            bool flew = false;
             for (int i = 0; i < 30; i++)
             {
                 host.Wait(0.2f);
-                Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<ArrowController>(), a => a.isFly);
+                ArrowController[] flying = UnityEngine.Object.FindObjectsOfType<ArrowController>().Where(a => a.isFly).ToArray();
+                Assert.All(flying, a => Assert.Equal(Prefabs.PlayerId, a.ID));
+                demoShots += flying.Length > 0 && !flew ? 1 : 0;
+                flew = flying.Length > 0;
             }
+            Assert.Equal(2, demoShots);
+            Assert.Equal(Enemy().hp, Enemy().curHp);
 
             host.Touch(360, 640, 300, 600);
             Assert.Equal(1, PlayerPrefs.GetInt("IsPlayTutorial"));
@@ -97,6 +105,12 @@ namespace Tests
             {
                 KillNext(host);
             }
+            // The boss has landed on its platform by the time the round hands control back.
+            for (int i = 0; i < 300 && !(Enemy() is BossController boss && !boss.isJump); i++)
+            {
+                host.Wait(1 / 60f);
+            }
+            Assert.Equal(Enemy().transform.parent.position.y, Enemy().transform.position.y, 3);
             host.Wait(2);
             Assert.IsType<BossController>(Enemy());
             Assert.Contains("BossNameText: " + GameController.instance.skins[GameController.instance.blackLists[0]].nameBoss, host.Show());

@@ -44,7 +44,7 @@ namespace Host
                 new Spine.Animation("jump_idle", 0.5f),      // 13
                 new Spine.Animation("lose", 1.5f),           // 14
                 new Spine.Animation("power_upgrade", 1f),    // 15
-                new Spine.Animation("jump", 0.8f),           // 16
+                new Spine.Animation("jump", 0.5f),           // 16: as long as Manager.OnBossEndAppear waits
                 new Spine.Animation("skins", 0.5f),          // 17
                 new Spine.Animation("stun", 1f),             // 18
                 new Spine.Animation("walk", 1f),             // 19

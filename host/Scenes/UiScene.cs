@@ -357,15 +357,19 @@ namespace Host
             // Health bars and the damage and headshot texts (GameScene's prefabs) are spawned here.
             ui.poolUI = Obj("PoolUI", t).transform;
 
-            // The tutorial: its clip draws the bow at the hand marker, then shoots; the first release of a real
-            // touch ends it. The hand's local position is read as a screen point.
+            // The tutorial: its clip, repeated, draws the bow at the hand marker, pulls the hand back and shoots short
+            // of the creep; the first release of a real touch ends it. The hand's local position is read as a screen point.
             GameObject tutorial = Obj("Tutorial", t);
             ui.tutorial = tutorial;
             tutorial.AddComponent<EventAnimation>();
-            Anim(tutorial, 3f, (1f, "PlayerOnAimTutorial"), (2f, "PlayerOnFireTutorial"));
+            Animator demo = Anim(tutorial, 3f, (1f, "PlayerOnAimTutorial"), (2f, "PlayerOnFireTutorial"));
             ui.bgTutorial = Obj("TutorialBackground", tutorial.transform);
             ui.contentTutorial = Obj("TutorialContent", tutorial.transform);
             ui.clicked = Obj("TutorialHand", ui.contentTutorial.transform, 360f, 500f);
+            demo.loop = true;
+            demo.keyed = ui.clicked.transform;
+            demo.keys.Add(new PositionKeyStub { time = 1f, localPosition = new Vector3(360f, 500f, 0f) });
+            demo.keys.Add(new PositionKeyStub { time = 2f, localPosition = new Vector3(300f, 470f, 0f) });
             ui.titleTutorial = Label("TutorialTitleText", tutorial.transform, "Drag back and release to shoot");
         }
 

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Animator: plays one clip (length and events set by the host) from the start each time it is enabled.
+// Stand-in for Unity's Animator: plays one clip (length, events, loop and position keys for one transform, set by the host)
+// from the start each time it is enabled.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -12,10 +13,21 @@ namespace UnityEngine
         public string functionName;
     }
 
+    [Serializable]
+    public class PositionKeyStub
+    {
+        public float time;
+        public Vector3 localPosition;
+    }
+
     public class Animator : Behaviour
     {
         public float clipLength;
         public List<AnimationEventStub> events = new List<AnimationEventStub>();
+        public bool loop;
+        // The keys move keyed, interpolated over the clip's time; before the first key and after the last it holds them.
+        public Transform keyed;
+        public List<PositionKeyStub> keys = new List<PositionKeyStub>();
         [NonSerialized] float playTime;
         [NonSerialized] bool playing;
 
@@ -32,6 +44,7 @@ namespace UnityEngine
             float from = playTime;
             float to = Math.Min(from + dt, clipLength);
             playTime = to;
+            if (keyed != null && keys.Count > 0) keyed.localPosition = Sample(to);
             List<AnimationEventStub> due = new List<AnimationEventStub>();
             foreach (AnimationEventStub e in events)
                 if (e != null && (e.time > from || (from == 0f && e.time <= 0f)) && e.time <= to) due.Add(e);
@@ -41,7 +54,23 @@ namespace UnityEngine
                 if (!running || !playing) return;
                 Engine.SendToObject(gameObject, e.functionName, null);
             }
-            if (to >= clipLength) playing = false;
+            if (to >= clipLength)
+            {
+                if (loop) playTime = 0f;
+                else playing = false;
+            }
+        }
+
+        Vector3 Sample(float time)
+        {
+            PositionKeyStub before = keys[0];
+            foreach (PositionKeyStub k in keys)
+            {
+                if (k.time > time)
+                    return k == before ? k.localPosition : Vector3.Lerp(before.localPosition, k.localPosition, (time - before.time) / (k.time - before.time));
+                before = k;
+            }
+            return before.localPosition;
         }
     }
 }

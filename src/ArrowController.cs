@@ -166,11 +166,13 @@ public class ArrowController : MonoBehaviour
                 if (effectBloodBody != null)
                 {
                     ObjectPoolExtensions.Recycle(effectBloodBody.gameObject);
+                    effectBloodBody = null;
                 }
 
                 if (effectBloodHead != null)
                 {
                     ObjectPoolExtensions.Recycle(effectBloodHead.gameObject);
+                    effectBloodHead = null;
                 }
                 ObjectPoolExtensions.Recycle(gameObject);
 
@@ -379,9 +381,9 @@ public class ArrowController : MonoBehaviour
             // through a shield without effect.
             if (ID != collision.transform.GetComponent<BodyPart>().stickMan.ID)
             {
-                countCollider = 1;
                 if (!isPierce)
                 {
+                    countCollider = 1;
                     Vector3 diff = this.transform.position - collision.transform.position;
                     // The spark particle is turned to face back toward where the arrow came from.
                     float angle = Mathf.Atan2(diff.y, diff.x);
@@ -461,16 +463,20 @@ public class ArrowController : MonoBehaviour
         }
         Collider2D collision = Physics2D.OverlapCircle(this.transform.position, 4, layerPlayerAndArrow);
 
-        // Unlike the blood effects, this is instantiated rather than pooled and parented to the
-        // arrow, so it goes with it when the arrow is recycled.
-        GameObject effect = Instantiate(GameController.instance.effectExplosionArrow, this.transform);
-        effectExplosion = effect.GetComponent<ParticleSystem>();
+        // Unlike the blood effects, this is instantiated once rather than pooled and parented to
+        // the arrow, so it goes with it when the arrow is recycled and plays again on its reuse.
+        if (effectExplosion == null)
+        {
+            GameObject effect = Instantiate(GameController.instance.effectExplosionArrow, this.transform);
+            effectExplosion = effect.GetComponent<ParticleSystem>();
+        }
         effectExplosion.Play();
 
         if (collision != null)
         {
-            // A shield inside the blast shields its owner from the bomb.
-            if (!collision.CompareTag("Shield"))
+            // Only a stickman's body part takes the blast: a shield inside it shields its owner,
+            // and an arrow found first takes nothing.
+            if (collision.CompareTag("StickMan"))
             {
                 StickManController stickMan = collision.GetComponent<BodyPart>().stickMan;
                 if (!stickMan.isDie)

@@ -28,8 +28,7 @@ public class BarrierController : MonoBehaviour
         countMove = 0;
         isRotate = false;
         transform.position = Camera.main.transform.position;
-        // An all-zero quaternion, not Quaternion.identity; it is used as given.
-        transform.rotation = new Quaternion(0,0,0,0);
+        transform.rotation = Quaternion.identity;
     }
 
     private void Update()
@@ -48,8 +47,12 @@ public class BarrierController : MonoBehaviour
         // moving camera.
         if (transform.position.y <= Camera.main.transform.position.y - maxMoveDistance)
         {
+            // Counted once per turn, on the frame the barrier turns upward.
+            if (dirMove != Vector3.up)
+            {
+                countMove +=1;
+            }
             dirMove = Vector3.up;
-            countMove +=1;
             if(countMove >= 10)
             {
                 isRotate = true;

@@ -40,9 +40,9 @@ public class DailyBonusManager : MonoBehaviour
             // Both sides are truncated to midnight, so the result counts calendar days rather than
             // 24-hour spans. A claim at 23:59 followed by a check at 00:01 gives Days = 1. If
             // LastOpenDay is missing, the fallback is today's date, which gives 0. The stored
-            // string is read back with DateTime.Parse under the current culture, so it has to stay
-            // parseable in whatever format ToString wrote it.
-            var deltaTime = System.DateTime.Now.Date - System.DateTime.Parse(PlayerPrefs.GetString("LastOpenDay", System.DateTime.Now.Date.ToString()));
+            // string is written and read in the invariant culture, so a change of the device's
+            // region between sessions still reads it.
+            var deltaTime = System.DateTime.Now.Date - System.DateTime.Parse(PlayerPrefs.GetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture)), System.Globalization.CultureInfo.InvariantCulture);
             subTime = deltaTime.Days;
         }
         return subTime;
@@ -310,15 +310,14 @@ public class DailyBonusManager : MonoBehaviour
                 UIManager.instance.notiPanel.SetActive(true);
                 break;
         }
-        // The guard keeps days[nextDay + 1] inside the fifteen slots. On the last slot (index 14),
-        // neither Day nor LastOpenDay is written; only the slot is marked claimed and both footer
-        // objects are hidden.
+        // The guard keeps days[nextDay + 1] inside the fifteen slots. The last slot (index 14) is
+        // saved the same way, with no next slot to show, and both footer objects are hidden.
         if (nextDay < 14)
         {
             // The date is saved before Day is advanced, both in the same branch. The next
             // session's day count therefore starts from this claim, not from the last match
             // played.
-            PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString());
+            PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
             cols[nextDay].enabled = false;
             // Advancing Day is what makes a claim final. Pressing claim again afterwards pays out
             // the following slot, so the claimed slot's collider is turned off just before this.
@@ -338,6 +337,9 @@ public class DailyBonusManager : MonoBehaviour
         }
         else
         {
+            PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            cols[nextDay].enabled = false;
+            PlayerPrefs.SetInt("Day", nextDay + 1);
             days[nextDay].claimed.SetActive(true);
             days[nextDay].claimable.SetActive(false);
             days[nextDay].day.text = "Claimed";
@@ -481,7 +483,7 @@ public class DailyBonusManager : MonoBehaviour
             if (nextDay < 14)
             {
 
-                PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString());
+                PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 cols[nextDay].enabled = false;
                 PlayerPrefs.SetInt("Day", nextDay + 1);
                 days[nextDay + 1].claimed.SetActive(false);
@@ -498,6 +500,9 @@ public class DailyBonusManager : MonoBehaviour
             }
             else
             {
+                PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                cols[nextDay].enabled = false;
+                PlayerPrefs.SetInt("Day", nextDay + 1);
                 days[nextDay].claimed.SetActive(true);
                 days[nextDay].claimable.SetActive(false);
                 days[nextDay].day.text = "Claimed";
@@ -638,7 +643,7 @@ public class DailyBonusManager : MonoBehaviour
             if (nextDay < 14)
             {
 
-                PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString());
+                PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 cols[nextDay].enabled = false;
                 PlayerPrefs.SetInt("Day", nextDay + 1);
                 int nd = PlayerPrefs.GetInt("Day");
@@ -656,6 +661,9 @@ public class DailyBonusManager : MonoBehaviour
             }
             else
             {
+                PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                cols[nextDay].enabled = false;
+                PlayerPrefs.SetInt("Day", nextDay + 1);
                 days[nextDay].claimed.SetActive(true);
                 days[nextDay].claimable.SetActive(false);
                 days[nextDay].day.text = "Claimed";
@@ -763,7 +771,7 @@ public class DailyBonusManager : MonoBehaviour
     public void GetBonusDay15()
     {
         cols[14].enabled = false;
-        GameController.instance.skinUnLock.Add(7);
+        GameController.instance.skinUnLock.Add(9);
         PlayerPrefsX.SetIntArray("SkinUnlocked", GameController.instance.skinUnLock.ToArray());
         OnEndGetBonusDaily();
     }
@@ -771,6 +779,7 @@ public class DailyBonusManager : MonoBehaviour
     {
         // Day is written first and then read back. The new value indexes the slot to show as next,
         // and value − 1 is the slot just claimed; after the last slot there is no next one.
+        PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
         PlayerPrefs.SetInt("Day", PlayerPrefs.GetInt("Day") + 1);
         int nextDay = PlayerPrefs.GetInt("Day");
 

@@ -151,10 +151,10 @@ public class DailyMissionManager : MonoBehaviour
         }
         else
         {
-            // The saved date is written with the same culture-dependent ToString() that Parse
-            // reads back, so the two must stay matched. If the key is missing, the default is
-            // today, which gives 0 days and no reset.
-            System.DateTime dateLastOpenGame = System.DateTime.Parse(PlayerPrefs.GetString("LastOpenDayMission", System.DateTime.Now.Date.ToString()));
+            // The saved date is written and read in the invariant culture, so a change of the
+            // device's region between sessions still reads it. If the key is missing, the default
+            // is today, which gives 0 days and no reset.
+            System.DateTime dateLastOpenGame = System.DateTime.Parse(PlayerPrefs.GetString("LastOpenDayMission", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture)), System.Globalization.CultureInfo.InvariantCulture);
             System.DateTime dateNow = System.DateTime.Now.Date;
             // Whole calendar days between two midnights. A save from yesterday gives 1 and one
             // from three days ago gives 3; both reset once. If the device clock moves backwards
@@ -164,11 +164,10 @@ public class DailyMissionManager : MonoBehaviour
 
 
         // A daily reset clears every mission state to 0, picks new missions and zeroes the
-        // counters shown below. Counters not listed here, such as UseNPierce, UseNBuffArrow,
-        // HeadShotMission and the upgrade keys, carry over from the previous day.
+        // counters of every mission kind.
         if (lastOpenedDaysMission >= 1)
         {
-            PlayerPrefs.SetString("LastOpenDayMission", System.DateTime.Now.Date.ToString());
+            PlayerPrefs.SetString("LastOpenDayMission", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
             int[] isMision = new int[4];
             PlayerPrefsX.SetIntArray("DailyMission", isMision);
 
@@ -179,6 +178,11 @@ public class DailyMissionManager : MonoBehaviour
             PlayerPrefs.SetInt("WinAbsoluteNTime", 0);
             PlayerPrefs.SetInt("CountPassLevel", 0);
             PlayerPrefs.SetInt("WatchAds", 0);
+            PlayerPrefs.SetInt("UseNPierce", 0);
+            PlayerPrefs.SetInt("UseNBuffArrow", 0);
+            PlayerPrefs.SetInt("HeadShotMission", 0);
+            PlayerPrefs.SetInt("UpgradeDamageMisson", 0);
+            PlayerPrefs.SetInt("UpgradeHealthMisson", 0);
             PlayerPrefs.SetInt("IsRewardCompleteMission", 0);
             PlayerPrefs.SetInt("IsSpinFree", 0);
             // The gift counter restarts at 1 and its timer at 0 each new day. UIManager picks the

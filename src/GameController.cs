@@ -72,8 +72,11 @@ public class GameController : MonoBehaviour {
     void Awake() {
         if (instance == null) {
             instance = this;
+        } else {
+            // A second copy, from the scene loaded again, goes before its Start reads the prefs.
+            Destroy(gameObject);
+            return;
         }
-        // Persists across scene loads even when a second copy does not take the instance.
         DontDestroyOnLoad(this);
     }
 

@@ -20,7 +20,6 @@ public class LoadingManager : MonoBehaviour
         // screen gives a ratio of about 2.1667, which sets 720x1560.
         float ratio = (float)Screen.height / (float)Screen.width;
         Screen.SetResolution((int)720, (int)Mathf.RoundToInt(720 * ratio), true);
-        PlayerPrefs.DeleteAll();
         if(PlayerPrefs.GetInt("IsFirstPlay") == 0)
         {
             List<int> skinUnlocked = new List<int>();
@@ -29,7 +28,7 @@ public class LoadingManager : MonoBehaviour
 
             PlayerPrefs.SetInt("IsFirstPlay", 1);
             PlayerPrefs.SetInt("Day", 0);
-            PlayerPrefs.SetString("LastOpenDay", DateTime.Now.Date.ToString());
+            PlayerPrefs.SetString("LastOpenDay", DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
             PlayerPrefs.SetInt("Sound", 1);
             PlayerPrefs.SetInt("Audio", 1);
             PlayerPrefs.SetInt("Level", 1);

@@ -128,6 +128,11 @@ public class LuckySpin : MonoBehaviour
 
     public void PressedSpinButtonLuckySpinPanel()
     {
+        // The bottom controls still answer while they slide away; a turning wheel takes no new spin.
+        if (isSpin)
+        {
+            return;
+        }
         if(GameController.instance.amountTicketSpin > 0)
         {
             GameController.instance.amountTicketSpin--;
@@ -146,6 +151,10 @@ public class LuckySpin : MonoBehaviour
     
     public void PressedWatchAdsSpinBtn()
     {
+        if (isSpin)
+        {
+            return;
+        }
         UnityEvent successCallback = new UnityEvent();
         // Runs only when the rewarded ad reports success; a failed or skipped ad grants nothing.
         successCallback.AddListener(delegate { 
@@ -167,6 +176,10 @@ public class LuckySpin : MonoBehaviour
 
     public void PressedSpinByGoldBtn()
     {
+        if (isSpin)
+        {
+            return;
+        }
         // A gold spin costs 2500; RunEffectGold is given a negative amount to take it away.
         if(GameController.instance.gold >= 2500)
         {

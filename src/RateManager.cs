@@ -8,10 +8,10 @@ public class RateManager : MonoBehaviour
 
     private void Awake()
     {
-        // instance is cleared first, so the test below is always false and instance stays null.
+        // instance is cleared first, so the rate manager of the scene just loaded takes it.
         instance = null;
 
-        if (instance)
+        if (!instance)
         {
             instance = this;
         }

@@ -83,6 +83,7 @@ public class StickManController : MonoBehaviour
     public AudioSource audioSource;
     private Coroutine effectItem;
     protected Coroutine effectArrow;
+    private Coroutine effectStunArrow;
     public Coroutine animHeathBar;
 
     void Awake()
@@ -230,9 +231,10 @@ public class StickManController : MonoBehaviour
         isFreeze = true;
         SoundAndAudioManager.instance.SetAudioHuman(GetComponent<AudioSource>(), SoundAndAudioManager.instance.ice);
         effectFreeze.SetActive(true);
+        effectBind.SetActive(false);
         skeletonAnimController.OnBind();
-        // Ice, bind, stun and fire share one effect coroutine, so a new effect cancels the pending
-        // end of the previous one.
+        // Ice, bind and fire share one effect coroutine, so a new effect cancels the pending end
+        // of the previous one; the replaced freeze's visual goes with it. Stun has its own.
         if (effectArrow != null)
             StopCoroutine(effectArrow);
         effectArrow = StartCoroutine(DefrostIce(timeFreeze));
@@ -242,6 +244,7 @@ public class StickManController : MonoBehaviour
     {
         isFreeze = true;
         effectBind.SetActive(true);
+        effectFreeze.SetActive(false);
         skeletonAnimController.OnBind();
         if (effectArrow != null)
             StopCoroutine(effectArrow);
@@ -253,9 +256,9 @@ public class StickManController : MonoBehaviour
         isStun = true;
         effectStun.gameObject.SetActive(true);
         effectStun.Play();
-        if (effectArrow != null)
-            StopCoroutine(effectArrow);
-        effectArrow = StartCoroutine(DefrostStun(timeFreeze));
+        if (effectStunArrow != null)
+            StopCoroutine(effectStunArrow);
+        effectStunArrow = StartCoroutine(DefrostStun(timeFreeze));
     }
 
     public IEnumerator DefrostIce(float timeFreeze)

@@ -1476,7 +1476,10 @@ public class UIManager : MonoBehaviour
             for (int i = 0; i < coinAdd; ++i)
             {
                 yield return new WaitForSeconds(0.025f);
-                SoundAndAudioManager.instance.SetAudioOther(SoundAndAudioManager.instance.coinAdd, Manager.instance.audioGold);
+                if (isSound)
+                {
+                    SoundAndAudioManager.instance.SetAudioOther(SoundAndAudioManager.instance.coinAdd, Manager.instance.audioGold);
+                }
                 gold++;
                 SetGoldTxtMainPanel(gold);
             }
@@ -1486,7 +1489,10 @@ public class UIManager : MonoBehaviour
             for (int i = 0; i < 10; ++i)
             {
                 yield return new WaitForSeconds(0.025f);
-                SoundAndAudioManager.instance.SetAudioOther(SoundAndAudioManager.instance.coinAdd, Manager.instance.audioGold);
+                if (isSound)
+                {
+                    SoundAndAudioManager.instance.SetAudioOther(SoundAndAudioManager.instance.coinAdd, Manager.instance.audioGold);
+                }
                 if (i == 9)
                 {
                     gold = gold + coinAdd - (coinAdd / 10 * 9);

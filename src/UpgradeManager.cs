@@ -21,19 +21,19 @@ public class UpgradeManager : MonoBehaviour
     void Start()
     {
         outfitLevel=PlayerPrefsX.GetIntArray("OutfitLevel");
-        // If the saved array is shorter than the skin list, it is replaced by a zeroed array of
-        // full length. All saved outfit levels are then lost, not padded.
+        // If the saved array is shorter than the skin list, it is padded with zeros to full
+        // length, so the saved outfit levels are kept.
         if (outfitLevel.Length < GameController.instance.skins.Length)
         {
-            outfitLevel = new int[GameController.instance.skins.Length];
+            System.Array.Resize(ref outfitLevel, GameController.instance.skins.Length);
             PlayerPrefsX.SetIntArray("OutfitLevel", outfitLevel);
         }
 
         bowLevel = PlayerPrefsX.GetIntArray("BowLevel");
-        // The bow array is also sized by the skin count.
+        // The bow array is padded the same way.
         if (bowLevel.Length < GameController.instance.skins.Length)
         {
-            bowLevel = new int[GameController.instance.skins.Length];
+            System.Array.Resize(ref bowLevel, GameController.instance.skins.Length);
             PlayerPrefsX.SetIntArray("BowLevel", bowLevel);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using Host;
 using UnityEngine;
@@ -288,6 +289,17 @@ namespace Tests
             host.Press("LuckySpin.PressedWatchAdsSpinBtn");
             Assert.Equal(3, PlayerPrefs.GetInt("SpinLucky"));
             Assert.Equal(1, PlayerPrefs.GetInt("WatchAds"));
+
+            // Pressed again while the wheel turns, a spin button takes nothing and the wheel stops on its gift.
+            int gift = TestHost.Private<int>(Spin, "curGift");
+            GameController.instance.gold = 2500;
+            host.Press("LuckySpin.PressedSpinByGoldBtn");
+            host.Press("LuckySpin.PressedWatchAdsSpinBtn");
+            Assert.Equal(2500, GameController.instance.gold);
+            Assert.Equal(3, PlayerPrefs.GetInt("SpinLucky"));
+            host.Wait(10);
+            Assert.Equal(gift, TestHost.Private<int>(Spin, "curGift"));
+            Assert.InRange(Spin.spin.eulerAngles.z, 45f * (8 - gift), 45f * (9 - gift));
         }
 
         // ---------------------------------------------------------------- 3. daily bonus
@@ -355,10 +367,15 @@ namespace Tests
             host.Press("NotiPanel.PressedBackButton");
             host.Wait(4);
             PlayerPrefs.SetInt("Day", 14);
+            PlayerPrefs.SetString("LastOpenDay", DateTime.Now.Date.AddDays(-1).ToString());
             DailyBonusManager.instance.OnStart(true);
             host.Wait(0.6f);
             host.Press("DailyBonusManager." + claim);
             Assert.Contains(9, GameController.instance.skinUnLock);
+            // The ladder is done: the panel does not open again.
+            Assert.Equal(15, PlayerPrefs.GetInt("Day"));
+            Assert.Equal(DateTime.Now.Date.ToString(), PlayerPrefs.GetString("LastOpenDay"));
+            Assert.False(DailyBonusManager.instance.cols[14].enabled);
             NotiPanel noti = UIManager.instance.notiPanel.GetComponent<NotiPanel>();
             Assert.True(noti.characterChildDailyBonus.activeSelf);
             host.Press("NotiPanel.PressedEquipButton");
@@ -370,6 +387,7 @@ namespace Tests
         {
             GameHost host = TestHost.Menu();
             PlayerPrefs.SetInt("Day", 2);
+            PlayerPrefs.SetString("LastOpenDay", DateTime.Now.Date.AddDays(-1).ToString());
             DailyBonusManager.instance.OnStart(false);
             host.Wait(0.6f);
             // Only today's slot can be tapped.
@@ -378,6 +396,7 @@ namespace Tests
             host.Wait(1);
             Assert.Equal(150, GameController.instance.gold);
             Assert.Equal(3, PlayerPrefs.GetInt("Day"));
+            Assert.Equal(DateTime.Now.Date.ToString(), PlayerPrefs.GetString("LastOpenDay"));
             Assert.Contains("DayText4: Nextday", host.Show());
 
             // The next-day footer, after a watched ad, pays the following slot (day 4: 200 gold).
@@ -395,7 +414,7 @@ namespace Tests
             DailyBonusManager.instance.OnStart(false);
             host.Wait(0.6f);
             Assert.Equal("", host.Press("DailyBonusManager.GetBonusDay15"));
-            Assert.Contains(7, GameController.instance.skinUnLock);
+            Assert.Contains(9, GameController.instance.skinUnLock);
             Assert.Equal(15, PlayerPrefs.GetInt("Day"));
             Assert.True(DailyBonusManager.instance.days[14].claimed.activeSelf);
             Assert.False(DailyBonusManager.instance.nextDay.activeSelf);
@@ -517,13 +536,54 @@ namespace Tests
             PlayerPrefs.SetInt("CountPassLevel", 3);
             PlayerPrefs.SetInt("IsRewardCompleteMission", 1);
             PlayerPrefs.SetInt("IsSpinFree", 1);
+            string[] counters = { "UseNPierce", "UseNBuffArrow", "HeadShotMission", "UpgradeDamageMisson", "UpgradeHealthMisson" };
+            foreach (string counter in counters)
+            {
+                PlayerPrefs.SetInt(counter, 3);
+            }
             PlayerPrefs.SetString("LastOpenDayMission", DateTime.Now.Date.AddDays(-1).ToString());
             DailyMissionManager.instance.UpdateDateDataDailyMission();
             Assert.Equal(new int[4], PlayerPrefsX.GetIntArray("DailyMission"));
             Assert.Equal(0, PlayerPrefs.GetInt("CountPassLevel"));
+            Assert.All(counters, counter => Assert.Equal(0, PlayerPrefs.GetInt(counter)));
             Assert.Equal(0, PlayerPrefs.GetInt("IsRewardCompleteMission"));
             Assert.Equal(0, PlayerPrefs.GetInt("IsSpinFree"));
             Assert.Equal(DateTime.Now.Date.ToString(), PlayerPrefs.GetString("LastOpenDayMission"));
+        }
+
+        [Fact]
+        public void Missions_TheSavedDaysReadTheSameAfterTheRegionChanges()
+        {
+            // A first session with a 12-hour clock and Korean day-half names, the next with day-first dates.
+            CultureInfo.CurrentCulture = Region("yyyy-MM-dd", "tt h:mm:ss");
+            try
+            {
+                TestHost.Menu(1);
+                PlayerPrefs.SetInt("CountPassLevel", 2);
+                PlayerPrefs.SetInt("IsFirstGetGift", 1);
+                CultureInfo.CurrentCulture = Region("dd.MM.yyyy", "HH:mm:ss");
+                DailyMissionManager.instance.UpdateDateDataDailyMission();
+                Assert.Equal(0, DailyMissionManager.instance.lastOpenedDaysMission);
+                Assert.Equal(2, PlayerPrefs.GetInt("CountPassLevel"));
+                Assert.Equal(0, DailyBonusManager.instance.UpdateDateData());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            }
+        }
+
+        static CultureInfo Region(string date, string time)
+        {
+            CultureInfo region = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            region.DateTimeFormat.ShortDatePattern = date;
+            region.DateTimeFormat.LongTimePattern = time;
+            if (time.StartsWith("tt"))
+            {
+                region.DateTimeFormat.AMDesignator = "\uc624\uc804";
+                region.DateTimeFormat.PMDesignator = "\uc624\ud6c4";
+            }
+            return region;
         }
 
         // ---------------------------------------------------------------- 5. achievements

@@ -420,6 +420,7 @@ namespace Tests
         public void RatePanel_LaterOrBackHidesIt(string button)
         {
             GameHost host = TestHost.Menu();
+            Assert.Same(Find("RateManager").GetComponent<RateManager>(), RateManager.instance);
             host.Press("UIManager.PressedSettingBtnMainPanel");
             host.Wait(1);
             host.Press("RateManager.DisplayRatePanel");
@@ -457,6 +458,11 @@ namespace Tests
             }
             Assert.InRange(low, -4.1f, -3.5f);
             Assert.InRange(high, 3.5f, 4.1f);
+            // Ten swings would start it spinning; a camera that rises away from it is one turn, not one a frame.
+            Camera.main.transform.position += new Vector3(0f, 12f, 0f);
+            host.Wait(1);
+            Assert.False(TestHost.Private<bool>(barrier.GetComponent<BarrierController>(), "isRotate"));
+            Camera.main.transform.position -= new Vector3(0f, 12f, 0f);
 
             // The crown rides above the target figure's head; the figure's bone follows the finger.
             Transform head = Find("TargetArcher").transform.GetChild(0);

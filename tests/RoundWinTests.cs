@@ -234,6 +234,30 @@ namespace Tests
             Assert.Equal(part == "Head" ? 1 : 0, PlayerPrefs.GetInt("HeadShotMission"));
         }
 
+        [Fact]
+        public void APierceArrowPassesAShieldAndStillHitsTheBody()
+        {
+            var host = StartRound();
+            EnemyController creep = Enemy();
+            creep.GetShieldItem(10f, false);
+            Manager.instance.player.GetPierceItem();
+            Shoot(host, creep, "Body");
+            host.Wait(1);
+            Assert.Equal(2 * Manager.instance.player.bow.damage, creep.hp - creep.curHp);
+        }
+
+        [Fact]
+        public void AStunEndsOnItsTimeWhenAnIceArrowFollowsIt()
+        {
+            var host = StartRound();
+            EnemyController creep = Enemy();
+            creep.GetStunArrow(1f);
+            creep.GetIceArrow(0.5f);
+            host.Wait(1.5f);
+            Assert.False(creep.isStun);
+            Assert.False(creep.effectStun.gameObject.activeSelf);
+        }
+
         [Theory]
         [InlineData(false, 0, new[] { 1 }, 12)]
         [InlineData(true, 0, new[] { 2 }, 24)]

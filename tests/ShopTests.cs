@@ -151,5 +151,23 @@ namespace Tests
             Assert.StartsWith("refused", host.Press("ShopUIController." + button));
             Assert.Equal(9, GameController.instance.diamond);
         }
+
+        [Fact]
+        public void SavedUpgradesAreKeptWhenTheSkinListGrows()
+        {
+            GameHost host = TestHost.Boot();
+            // Saved while the list held two skins.
+            PlayerPrefsX.SetIntArray("BowLevel", new[] { 2, 1 });
+            PlayerPrefsX.SetIntArray("OutfitLevel", new[] { 3, 0 });
+            host.Relaunch();
+            int[] bow = new int[GameController.instance.skins.Length];
+            int[] outfit = new int[bow.Length];
+            bow[0] = 2;
+            bow[1] = 1;
+            outfit[0] = 3;
+            Assert.Equal(bow, UpgradeManager.instance.bowLevel);
+            Assert.Equal(outfit, UpgradeManager.instance.outfitLevel);
+            Assert.Equal(bow, PlayerPrefsX.GetIntArray("BowLevel"));
+        }
     }
 }

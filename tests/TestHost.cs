@@ -2,7 +2,9 @@ using System;
 using System.Reflection;
 using Host;
 using LormeTix.Services;
+using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Tests
@@ -44,6 +46,14 @@ namespace Tests
             UIManager.instance.OnLoseGame();
             Manager.instance.OnLoseGame();
             return host;
+        }
+
+        /// <summary>Launches the game again over the saved preferences, as the player reopening it.</summary>
+        public static void Relaunch(this GameHost host)
+        {
+            Engine.Reset();
+            SceneManager.LoadScene(0);
+            host.Wait(2);
         }
 
         /// <summary>Reads a private field of a game object (declared on its type or a base type).</summary>

@@ -179,9 +179,10 @@ namespace UnityEngine
             foreach (Behaviour b in behaviours.ToArray()) EnsureStarted(b);
         }
 
+        // As in Unity, a behaviour destroyed before its first frame (say in Awake) never starts.
         static void EnsureStarted(Behaviour b)
         {
-            if (!b.running || b.started || b.destroyed) return;
+            if (!b.running || b.started || b.destroyed || pendingDestroy.Contains(b.owner) || pendingDestroy.Contains(b)) return;
             b.started = true;
             Send(b, "Start");
         }

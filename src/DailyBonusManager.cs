@@ -310,18 +310,17 @@ public class DailyBonusManager : MonoBehaviour
                 UIManager.instance.notiPanel.SetActive(true);
                 break;
         }
-        // The guard keeps days[nextDay + 1] inside the fifteen slots. The last slot (index 14) is
-        // saved the same way, with no next slot to show, and both footer objects are hidden.
+        // The date is saved before Day is advanced, for every slot. The next session's day count
+        // therefore starts from this claim, not from the last match played.
+        PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        cols[nextDay].enabled = false;
+        // Advancing Day is what makes a claim final. Pressing claim again afterwards pays out the
+        // following slot, so the claimed slot's collider is turned off just before this.
+        PlayerPrefs.SetInt("Day", nextDay + 1);
+        // The guard keeps days[nextDay + 1] inside the fifteen slots. The last slot (index 14) has
+        // no next slot to show, and both footer objects are hidden.
         if (nextDay < 14)
         {
-            // The date is saved before Day is advanced, both in the same branch. The next
-            // session's day count therefore starts from this claim, not from the last match
-            // played.
-            PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
-            cols[nextDay].enabled = false;
-            // Advancing Day is what makes a claim final. Pressing claim again afterwards pays out
-            // the following slot, so the claimed slot's collider is turned off just before this.
-            PlayerPrefs.SetInt("Day", nextDay + 1);
             int nd = PlayerPrefs.GetInt("Day");
             days[nextDay + 1].claimed.SetActive(false);
             days[nextDay + 1].claimable.SetActive(true);
@@ -337,9 +336,6 @@ public class DailyBonusManager : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
-            cols[nextDay].enabled = false;
-            PlayerPrefs.SetInt("Day", nextDay + 1);
             days[nextDay].claimed.SetActive(true);
             days[nextDay].claimable.SetActive(false);
             days[nextDay].day.text = "Claimed";
@@ -480,12 +476,11 @@ public class DailyBonusManager : MonoBehaviour
                     UIManager.instance.notiPanel.SetActive(true);
                     break;
             }
+            PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            cols[nextDay].enabled = false;
+            PlayerPrefs.SetInt("Day", nextDay + 1);
             if (nextDay < 14)
             {
-
-                PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                cols[nextDay].enabled = false;
-                PlayerPrefs.SetInt("Day", nextDay + 1);
                 days[nextDay + 1].claimed.SetActive(false);
                 days[nextDay + 1].claimable.SetActive(true);
                 days[nextDay + 1].unclaimable.SetActive(false);
@@ -500,9 +495,6 @@ public class DailyBonusManager : MonoBehaviour
             }
             else
             {
-                PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                cols[nextDay].enabled = false;
-                PlayerPrefs.SetInt("Day", nextDay + 1);
                 days[nextDay].claimed.SetActive(true);
                 days[nextDay].claimable.SetActive(false);
                 days[nextDay].day.text = "Claimed";
@@ -640,12 +632,11 @@ public class DailyBonusManager : MonoBehaviour
                     UIManager.instance.notiPanel.SetActive(true);
                     break;
             }
+            PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            cols[nextDay].enabled = false;
+            PlayerPrefs.SetInt("Day", nextDay + 1);
             if (nextDay < 14)
             {
-
-                PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                cols[nextDay].enabled = false;
-                PlayerPrefs.SetInt("Day", nextDay + 1);
                 int nd = PlayerPrefs.GetInt("Day");
                 days[nextDay + 1].claimed.SetActive(false);
                 days[nextDay + 1].claimable.SetActive(true);
@@ -661,9 +652,6 @@ public class DailyBonusManager : MonoBehaviour
             }
             else
             {
-                PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                cols[nextDay].enabled = false;
-                PlayerPrefs.SetInt("Day", nextDay + 1);
                 days[nextDay].claimed.SetActive(true);
                 days[nextDay].claimable.SetActive(false);
                 days[nextDay].day.text = "Claimed";

@@ -22,8 +22,8 @@ public class EventAnimation : MonoBehaviour
 		UIManager.instance.getGoldBonusPanel.SetActive(false);
 		// The label must be one leading character followed by an integer, so "+150" gives 150.
 		// Empty text throws in Substring, and non-numeric text throws in int.Parse.
-		int temp = int.Parse(goldBonusTxt.text.Substring(1));
-		UIManager.instance.RunEffectGold(temp,true);
+		int goldBonus = int.Parse(goldBonusTxt.text.Substring(1));
+		UIManager.instance.RunEffectGold(goldBonus,true);
 	}
 
 	public void PlayerOnAimTutorial ()

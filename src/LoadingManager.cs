@@ -19,7 +19,7 @@ public class LoadingManager : MonoBehaviour
         // The aspect ratio is kept while the width is fixed at 720. For example, a 1080x2340
         // screen gives a ratio of about 2.1667, which sets 720x1560.
         float ratio = (float)Screen.height / (float)Screen.width;
-        Screen.SetResolution((int)720, (int)Mathf.RoundToInt(720 * ratio), true);
+        Screen.SetResolution(720, Mathf.RoundToInt(720 * ratio), true);
         if(PlayerPrefs.GetInt("IsFirstPlay") == 0)
         {
             List<int> skinUnlocked = new List<int>();

@@ -220,12 +220,12 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void PressedTapToPlayMainPanel()
     {
-        UnityEvent eventBackHome = new UnityEvent();
-        eventBackHome.AddListener(() =>
+        UnityEvent onAdClosed = new UnityEvent();
+        onAdClosed.AddListener(() =>
         {
             OnStartGame();
         });
-        BridgeController.instance.ShowIntersitialAd(eventBackHome);
+        BridgeController.instance.ShowIntersitialAd(onAdClosed);
     }
 
     public void PressedShopBtnMainPanel()
@@ -450,9 +450,9 @@ public class UIManager : MonoBehaviour
         goldTxtMainPanel.text = "" + gold;
     }
 
-    public void SetDiamondTxtMainPanel(int gold)
+    public void SetDiamondTxtMainPanel(int diamond)
     {
-        diamondTxtMainPanel.text = "" + gold;
+        diamondTxtMainPanel.text = "" + diamond;
     }
 
     public void SetLevelTxtMainPanel()
@@ -474,15 +474,15 @@ public class UIManager : MonoBehaviour
     {
         if (!isGiftCollected)
         {
-            float timeGit = PlayerPrefs.GetFloat("TimeGift");
-            timeGit = timeGit + Time.fixedDeltaTime;
-            PlayerPrefs.SetFloat("TimeGift",timeGit);
+            float elapsedTime = PlayerPrefs.GetFloat("TimeGift");
+            elapsedTime = elapsedTime + Time.fixedDeltaTime;
+            PlayerPrefs.SetFloat("TimeGift",elapsedTime);
             if (mainPanel.activeSelf)
             {   
                 // timeGift is in minutes. With timeGift 5 and 12.3 s elapsed, that is 300 - 13 =
                 // 287 s, shown as "04 47". Ceil rounds a partial second up, so the gift opens only
                 // after the full time.
-                timeGiftCur = timeGift * 60 - (int)(Mathf.Ceil(timeGit));
+                timeGiftCur = timeGift * 60 - (int)(Mathf.Ceil(elapsedTime));
                 if (timeGiftCur <= 0)
                 {
                     // isRunGiftAnim is cleared only when the state flips, so the looping animation
@@ -502,28 +502,28 @@ public class UIManager : MonoBehaviour
                     }
                     SetGiftBtnMainPanel(false);
                     // Minutes and seconds, each padded to two digits and separated by a space.
-                    int timeGitWillCollect1 = timeGiftCur / 60;
-                    int timeGitWillCollect2 = timeGiftCur % 60;
-                    if (timeGitWillCollect1 < 10)
+                    int minutes = timeGiftCur / 60;
+                    int seconds = timeGiftCur % 60;
+                    if (minutes < 10)
                     {
-                        if (timeGitWillCollect2 < 10)
+                        if (seconds < 10)
                         {
-                            timeGiftTxt.text = "0" + timeGitWillCollect1 + " 0" + timeGitWillCollect2;
+                            timeGiftTxt.text = "0" + minutes + " 0" + seconds;
                         }
                         else
                         {
-                            timeGiftTxt.text = "0" + timeGitWillCollect1 + " " + timeGitWillCollect2;
+                            timeGiftTxt.text = "0" + minutes + " " + seconds;
                         }
                     }
                     else
                     {
-                        if (timeGitWillCollect2 < 10)
+                        if (seconds < 10)
                         {
-                            timeGiftTxt.text = timeGitWillCollect1 + " 0" + timeGitWillCollect2;
+                            timeGiftTxt.text = minutes + " 0" + seconds;
                         }
                         else
                         {
-                            timeGiftTxt.text = timeGitWillCollect1 + " " + timeGitWillCollect2;
+                            timeGiftTxt.text = minutes + " " + seconds;
                         }
                     }
                 }
@@ -955,10 +955,10 @@ public class UIManager : MonoBehaviour
     /// The score and best score are saved before the count-up starts, so leaving mid-animation
     /// loses nothing. The label runs from the old score to the new one in at most ten steps.
     /// </summary>
-    public IEnumerator EffectScoreIngame(int coinAdd)
+    public IEnumerator EffectScoreIngame(int scoreAdd)
     {
         int curScore = GameController.instance.score;
-        GameController.instance.score = GameController.instance.score + coinAdd;
+        GameController.instance.score = GameController.instance.score + scoreAdd;
         PlayerPrefs.SetInt("CurScore", GameController.instance.score);
         if (GameController.instance.bestScore < GameController.instance.score)
         {
@@ -966,9 +966,9 @@ public class UIManager : MonoBehaviour
             PlayerPrefs.SetInt("BestScore", GameController.instance.score);
             SetBestScoreTxtMainPanel();
         }
-        if (coinAdd < 10)
+        if (scoreAdd < 10)
         {
-            for (int i = 0; i < coinAdd; ++i)
+            for (int i = 0; i < scoreAdd; ++i)
             {
                 yield return new WaitForSeconds(0.025f);
                 curScore++;
@@ -984,20 +984,20 @@ public class UIManager : MonoBehaviour
                 {
                     // The last step adds whatever integer division left over, so the label lands
                     // exactly on the stored score.
-                    curScore = curScore + coinAdd - (coinAdd / 10 * 9);
+                    curScore = curScore + scoreAdd - (scoreAdd / 10 * 9);
                 }
                 else
                 {
-                    curScore = curScore + (coinAdd / 10);
+                    curScore = curScore + (scoreAdd / 10);
                 }
                 SetScoreTxtInGame(curScore);
             }
         }
     }
 
-    public void RunEffectScoreInGame(int coinAdd)
+    public void RunEffectScoreInGame(int scoreAdd)
     {
-        StartCoroutine(EffectScoreIngame(coinAdd));
+        StartCoroutine(EffectScoreIngame(scoreAdd));
     }
     #endregion
 
@@ -1514,21 +1514,21 @@ public class UIManager : MonoBehaviour
 
 
     /// <summary>
-    /// Works like the gold effect, but small amounts step by the sign of coinAdd, so -3 counts down
+    /// Works like the gold effect, but small amounts step by the sign of diamondAdded, so -3 counts down
     /// 1 per step over three steps.
     /// </summary>
-    public IEnumerator EffectDiamondPanel(int coinAdd, bool isSound)
+    public IEnumerator EffectDiamondPanel(int diamondAdded, bool isSound)
     {
         int diamond = GameController.instance.diamond;
-        GameController.instance.diamond = GameController.instance.diamond + coinAdd;
+        GameController.instance.diamond = GameController.instance.diamond + diamondAdded;
         PlayerPrefs.SetInt("Diamond", GameController.instance.diamond);
-        if (Mathf.Abs(coinAdd) < 10)
+        if (Mathf.Abs(diamondAdded) < 10)
         {
-            for (int i = 0; i < Mathf.Abs(coinAdd); ++i)
+            for (int i = 0; i < Mathf.Abs(diamondAdded); ++i)
             {
                 yield return new WaitForSeconds(0.025f);
                 SoundAndAudioManager.instance.SetAudioOther(SoundAndAudioManager.instance.coinAdd, Manager.instance.audioGold);
-                diamond = diamond + (int)Mathf.Sign(coinAdd);
+                diamond = diamond + (int)Mathf.Sign(diamondAdded);
                 SetDiamondTxtMainPanel(diamond);
                 diamondEffectMainPanel.Play();
             }
@@ -1544,20 +1544,20 @@ public class UIManager : MonoBehaviour
                 {
                     // Remainder step: 25 moves 2 nine times (18), then 7, and ends on the exact
                     // total.
-                    diamond = diamond + coinAdd - (coinAdd / 10 * 9);
+                    diamond = diamond + diamondAdded - (diamondAdded / 10 * 9);
                 }
                 else
                 {
-                    diamond = diamond + (coinAdd / 10);
+                    diamond = diamond + (diamondAdded / 10);
                 }
                 SetDiamondTxtMainPanel(diamond);
             }
         }
     }
 
-    public void RunEffectDiamond(int goldAdded, bool isSound)
+    public void RunEffectDiamond(int diamondAdded, bool isSound)
     {
-        StartCoroutine(EffectDiamondPanel(goldAdded, isSound));
+        StartCoroutine(EffectDiamondPanel(diamondAdded, isSound));
     }
     #endregion
 

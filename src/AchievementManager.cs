@@ -55,8 +55,7 @@ public class AchievementManager : MonoBehaviour
         // another length is left as it is.
         if(typeArray.Length == 0)
         {
-            int[] t = new int[15];
-            PlayerPrefsX.SetIntArray("Achievement", t);
+            PlayerPrefsX.SetIntArray("Achievement", new int[15]);
         }
     }
     /// <summary>

@@ -321,7 +321,6 @@ public class DailyBonusManager : MonoBehaviour
         // no next slot to show, and both footer objects are hidden.
         if (nextDay < 14)
         {
-            int nd = PlayerPrefs.GetInt("Day");
             days[nextDay + 1].claimed.SetActive(false);
             days[nextDay + 1].claimable.SetActive(true);
             days[nextDay + 1].unclaimable.SetActive(false);
@@ -637,7 +636,6 @@ public class DailyBonusManager : MonoBehaviour
             PlayerPrefs.SetInt("Day", nextDay + 1);
             if (nextDay < 14)
             {
-                int nd = PlayerPrefs.GetInt("Day");
                 days[nextDay + 1].claimed.SetActive(false);
                 days[nextDay + 1].claimable.SetActive(true);
                 days[nextDay + 1].unclaimable.SetActive(false);

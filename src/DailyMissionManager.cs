@@ -168,8 +168,8 @@ public class DailyMissionManager : MonoBehaviour
         if (lastOpenedDaysMission >= 1)
         {
             PlayerPrefs.SetString("LastOpenDayMission", System.DateTime.Now.Date.ToString(System.Globalization.CultureInfo.InvariantCulture));
-            int[] isMision = new int[4];
-            PlayerPrefsX.SetIntArray("DailyMission", isMision);
+            int[] isMission = new int[4];
+            PlayerPrefsX.SetIntArray("DailyMission", isMission);
 
             SetNewMission();
 
@@ -201,11 +201,9 @@ public class DailyMissionManager : MonoBehaviour
 
     public void LoadDataMission()
     {
-        int[] isMission = new int[4];
-        isMission = PlayerPrefsX.GetIntArray("DailyMission");
+        int[] isMission = PlayerPrefsX.GetIntArray("DailyMission");
 
-        int[] contentMission = new int[4];
-        contentMission = PlayerPrefsX.GetIntArray("ContentMission");
+        int[] contentMission = PlayerPrefsX.GetIntArray("ContentMission");
 
         int countEndMission = 0;
         
@@ -412,14 +410,12 @@ public class DailyMissionManager : MonoBehaviour
         btns[0].enabled = false;
         checkMarks[0].SetActive(true);
 
-        int[] isMission = new int[6];
-        isMission = PlayerPrefsX.GetIntArray("DailyMission");
+        int[] isMission = PlayerPrefsX.GetIntArray("DailyMission");
         // State 2 is saved before the payout, so the slot stays claimed on the next load.
         isMission[0] = 2;
         PlayerPrefsX.SetIntArray("DailyMission", isMission);
 
-        int[] contentMission = new int[4];
-        contentMission = PlayerPrefsX.GetIntArray("ContentMission");
+        int[] contentMission = PlayerPrefsX.GetIntArray("ContentMission");
 
         if (scriptableObjectMission.weekMissions[0].contentWeekMissions[contentMission[0]].gold > 0)
         {
@@ -441,13 +437,11 @@ public class DailyMissionManager : MonoBehaviour
         checkMarks[1].SetActive(true);
 
 
-        int[] isMission = new int[6];
-        isMission = PlayerPrefsX.GetIntArray("DailyMission");
+        int[] isMission = PlayerPrefsX.GetIntArray("DailyMission");
         isMission[1] = 2;
         PlayerPrefsX.SetIntArray("DailyMission", isMission);
 
-        int[] contentMission = new int[4];
-        contentMission = PlayerPrefsX.GetIntArray("ContentMission");
+        int[] contentMission = PlayerPrefsX.GetIntArray("ContentMission");
 
         if (scriptableObjectMission.weekMissions[1].contentWeekMissions[contentMission[1]].gold > 0)
         {
@@ -468,13 +462,11 @@ public class DailyMissionManager : MonoBehaviour
         checkMarks[2].SetActive(true);
         acceptTxt[2].gameObject.SetActive(false);
 
-        int[] isMission = new int[6];
-        isMission = PlayerPrefsX.GetIntArray("DailyMission");
+        int[] isMission = PlayerPrefsX.GetIntArray("DailyMission");
         isMission[2] = 2;
         PlayerPrefsX.SetIntArray("DailyMission", isMission);
 
-        int[] contentMission = new int[4];
-        contentMission = PlayerPrefsX.GetIntArray("ContentMission");
+        int[] contentMission = PlayerPrefsX.GetIntArray("ContentMission");
 
         if (scriptableObjectMission.weekMissions[2].contentWeekMissions[contentMission[2]].gold > 0)
         {
@@ -495,13 +487,11 @@ public class DailyMissionManager : MonoBehaviour
         acceptTxt[3].gameObject.SetActive(false);
         checkMarks[3].SetActive(true);
 
-        int[] isMission = new int[6];
-        isMission = PlayerPrefsX.GetIntArray("DailyMission");
+        int[] isMission = PlayerPrefsX.GetIntArray("DailyMission");
         isMission[3] = 2;
         PlayerPrefsX.SetIntArray("DailyMission", isMission);
 
-        int[] contentMission = new int[4];
-        contentMission = PlayerPrefsX.GetIntArray("ContentMission");
+        int[] contentMission = PlayerPrefsX.GetIntArray("ContentMission");
 
         if (scriptableObjectMission.weekMissions[3].contentWeekMissions[contentMission[3]].gold > 0)
         {
@@ -533,12 +523,10 @@ public class DailyMissionManager : MonoBehaviour
     /// </summary>
     public void SetNoticeMission()
     {
-        int[] isMission = new int[4];
-        isMission = PlayerPrefsX.GetIntArray("DailyMission");
+        int[] isMission = PlayerPrefsX.GetIntArray("DailyMission");
 
 
-        int[] contentMission = new int[4];
-        contentMission = PlayerPrefsX.GetIntArray("ContentMission");
+        int[] contentMission = PlayerPrefsX.GetIntArray("ContentMission");
 
         int countEndMission = 0;
 

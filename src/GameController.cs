@@ -148,7 +148,6 @@ public class GameController : MonoBehaviour {
         PlayerPrefs.SetInt("IndexBlackList", indexBlackList);
 
         blackLists.Clear();
-        List<int> blackList1 = new List<int>();
         int startBlack = -1;
         bool isChangeBlackList = false;
         for (int i = 0; i < length; i++) {
@@ -162,7 +161,6 @@ public class GameController : MonoBehaviour {
             // Wraps around the shuffle. With 6 entries at level 5 over 3 levels, the indices are
             // 4, 5, 0.
             int idAdd = (level - 1 + i) % blackListSuffle.Length;
-            blackList1.Add(blackListSuffle[idAdd]);
             blackLists.Add(blackListSuffle[idAdd]);
         }
         if (isChangeBlackList) {

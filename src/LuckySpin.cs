@@ -54,7 +54,7 @@ public class LuckySpin : MonoBehaviour
         SetAmountTicketSpin();
         // The wheel resets to 22.5 degrees, the centre of a segment, matching lastAngle so the
         // first spin is aimed correctly.
-        spin.transform.eulerAngles = new Vector3(0f, 0f, 22.5f);
+        spin.eulerAngles = new Vector3(0f, 0f, 22.5f);
         isSpin = false;
         lastAngle = 22.5f;
         curGift = -1;
@@ -113,14 +113,12 @@ public class LuckySpin : MonoBehaviour
         // The 0.02 factor matches the default fixed time step, so the distance matches a
         // FixedUpdate run only at that step.
         float a = -decreaseSpeed * 0.02f;
-        float vs = speed;
         float b = 0.225f * (2 + (a / (decreaseSpeed * 0.02f)));
         float c = 0.225f * (-a);
         float L = -angle * (decreaseSpeed * 0.02f);
         // Solves for the start speed that covers angle before curSpeed reaches zero; speed is
         // overwritten each spin.
-        float delta = GamePlayProcess.giaiPT(b,c,L);
-        speed = delta;
+        speed = GamePlayProcess.giaiPT(b,c,L);
         curSpeed = speed;
         isSpin = true;
         TweenBottomStart();

@@ -86,8 +86,7 @@ public class Manager : MonoBehaviour
     /// </summary>
     public int SpawnStickManEnemy()
     {
-        GameObject enemy;
-        enemy = Instantiate(creepPrefab, characterTF);
+        GameObject enemy = Instantiate(creepPrefab, characterTF);
         // Creeps take one of four slots, indexes 0..3 into posYSpawn, which must hold at least
         // four entries.
         int rdPos = UnityEngine.Random.Range(0, 4);
@@ -364,7 +363,7 @@ public class Manager : MonoBehaviour
         {
             if (GameController.instance.isPlayTutorial != 0)
             {
-                newStickman.transform.transform.position = new Vector3(posX, posY, 0);
+                newStickman.transform.position = new Vector3(posX, posY, 0);
             }
 
             newStickman.transform.GetChild(0).GetComponent<StickManController>().directionFire =
@@ -382,7 +381,7 @@ public class Manager : MonoBehaviour
         {
             if (GameController.instance.isPlayTutorial != 0)
             {
-                newStickman.transform.transform.position = new Vector3(-posX, posY, 0);
+                newStickman.transform.position = new Vector3(-posX, posY, 0);
             }
 
             newStickman.transform.GetChild(0).GetComponent<StickManController>().directionFire =
@@ -475,11 +474,11 @@ public class Manager : MonoBehaviour
             {
                 // Boss hp runs 10 at level 1 to 307 at level 100; the branch below starts from
                 // that same 307 and adds 5 per level.
-                hpBoss = Mathf.RoundToInt(10 + 3 * (GameController.instance.level - 1));
+                hpBoss = 10 + 3 * (GameController.instance.level - 1);
             }
             else
             {
-                hpBoss = Mathf.RoundToInt(307 + 5 * (GameController.instance.level - 100));
+                hpBoss = 307 + 5 * (GameController.instance.level - 100);
             }
 
 
@@ -531,7 +530,7 @@ public class Manager : MonoBehaviour
 
             // spawn player and enemy
             SpawnStickManPlayer(false);
-            int count = SpawnStickManEnemy();
+            SpawnStickManEnemy();
 
             // Extra creeps are only added on still rounds: one more above level 30, two more above
             // level 100.

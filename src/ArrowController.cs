@@ -255,7 +255,7 @@ public class ArrowController : MonoBehaviour
                 // sticks and the bomb still fires on a corpse.
                 if (!collision.transform.GetComponent<BodyPart>().stickMan.isDie)
                 {
-                    if (((UnityEngine.Object)collision).name.Equals("Head"))
+                    if (collision.name.Equals("Head"))
                     {
                         //hien mau tren dau
                         if (effectBloodHead == null)

@@ -33,19 +33,19 @@ public class BossController : EnemyController
     {
         if (curHp <= 0)
         {
-            int input = Random.Range(2, 4);
-            int inputScore = GameController.instance.level * 5;
+            int amountCoins = Random.Range(2, 4);
+            int scorePlay = GameController.instance.level * 5;
             if (isHeadShot)
             {
-                inputScore *= 2;
-                input += input * 2;
+                scorePlay *= 2;
+                amountCoins += amountCoins * 2;
             }
             if (GameController.instance.isVipAccess == 1)
             {
-                input += input / 2;
+                amountCoins += amountCoins / 2;
             }
-            SpawnCoinEffect(input);
-            UIManager.instance.RunEffectScoreInGame(inputScore);
+            SpawnCoinEffect(amountCoins);
+            UIManager.instance.RunEffectScoreInGame(scorePlay);
             StartCoroutine(DestroyGameObject());
 
         }
@@ -120,7 +120,7 @@ public class BossController : EnemyController
         isJump = true;
         // The jump lasts as long as animation 16 of the skeleton data; the index depends on the
         // order of that asset's animations.
-        float duration = (this.skeletonAnimController.skeletonAnimation.skeletonDataAsset.GetSkeletonData(true).animations.Items[16]).duration;
+        float duration = this.skeletonAnimController.skeletonAnimation.skeletonDataAsset.GetSkeletonData(true).animations.Items[16].duration;
 
 
         jumpPerformer.Jump(transform.parent.position, 5, duration);

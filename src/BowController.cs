@@ -605,15 +605,15 @@ public class BowController : MonoBehaviour
                 // give (10, 10). The same split is used in FireArrow, so the hint and the real
                 // shot agree.
                 vec = new Vector2(force * ratioPerForce, Mathf.Tan(angle) * force * ratioPerForce);
-                poses.Add(new Vector3(currentArrow.transform.position.x + i * (vec.x * 1f) * Time.fixedDeltaTime,
-                    currentArrow.transform.position.y + i * (vec.y * 1f) * Time.fixedDeltaTime -
+                poses.Add(new Vector3(currentArrow.transform.position.x + i * vec.x * Time.fixedDeltaTime,
+                    currentArrow.transform.position.y + i * vec.y * Time.fixedDeltaTime -
                     (i - 1) / 2f * g * i * Time.fixedDeltaTime * Time.fixedDeltaTime));
             }
             else
             {
                 vec = new Vector2(-force * ratioPerForce, -Mathf.Tan(angle) * force * ratioPerForce);
-                poses.Add(new Vector3(currentArrow.transform.position.x + i * (vec.x * 1f) * Time.fixedDeltaTime,
-                    currentArrow.transform.position.y + i * (vec.y * 1f) * Time.fixedDeltaTime -
+                poses.Add(new Vector3(currentArrow.transform.position.x + i * vec.x * Time.fixedDeltaTime,
+                    currentArrow.transform.position.y + i * vec.y * Time.fixedDeltaTime -
                     (i - 1) / 2f * g * i * Time.fixedDeltaTime * Time.fixedDeltaTime));
             }
 

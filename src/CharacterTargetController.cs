@@ -33,8 +33,7 @@ public class CharacterTargetController : MonoBehaviour {
                 isClick = true;
                 GetComponent<SkeletonAnimController>().OnAim();
             } else {
-                Vector3 mp = Input.mousePosition;
-                var mouseWorldPos = Camera.main.ScreenToWorldPoint(mp);
+                var mouseWorldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 Vector3 newPos = skeletonAnimation.transform.InverseTransformPoint(mouseWorldPos);
                 // With the skeleton flipped, local X is mirrored, so the point is mirrored too to
                 // keep the bone under the pointer.

@@ -77,24 +77,24 @@ public class CreepController : EnemyController {
             }
             healthBar.transform.parent.gameObject.Recycle();
 
-            int amountCoinsRecieve = 1;
-            int scorePlayRecieve = GameController.instance.level;
-            int amountExpReieve = 1;
+            int amountCoinsReceive = 1;
+            int scorePlayReceive = GameController.instance.level;
+            int amountExpReceive = 1;
             if (isHeadShot) {
-                scorePlayRecieve *= 2;
-                amountCoinsRecieve *= 2;
-                amountExpReieve += amountExpReieve;
+                scorePlayReceive *= 2;
+                amountCoinsReceive *= 2;
+                amountExpReceive += amountExpReceive;
             }
 
-            GameController.instance.exp += amountExpReieve;
+            GameController.instance.exp += amountExpReceive;
             if (GameController.instance.isVipAccess == 1) {
                 // VIP adds half the coins, rounded down by integer division: 1 stays 1, 2 becomes
                 // 3.
-                amountCoinsRecieve += amountCoinsRecieve / 2;
+                amountCoinsReceive += amountCoinsReceive / 2;
             }
 
-            SpawnCoinEffect(amountCoinsRecieve);
-            UIManager.instance.RunEffectScoreInGame(scorePlayRecieve);
+            SpawnCoinEffect(amountCoinsReceive);
+            UIManager.instance.RunEffectScoreInGame(scorePlayReceive);
 
             UIManager.instance.SetShieldTxt();
             UIManager.instance.SetHealTxt();

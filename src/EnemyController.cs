@@ -191,11 +191,11 @@ public class EnemyController : StickManController {
             forceAutoFire = Random.Range(2f, 5f);
             return;
         }
-        float distance, FireX, FireY, hieuchinh, force, ForceToFire;
+        float FireX, FireY, hieuchinh, force, ForceToFire;
         Transform target = Manager.instance.player.transform;
-        Vector3 predictePos = new Vector3(target.position.x, target.position.y + 4, 0);
+        Vector3 predictedPos = new Vector3(target.position.x, target.position.y + 4, 0);
         // Flight time in physics steps, about twice the distance, truncated to an int.
-        int rangeShot = (int)Vector3.Distance(predictePos, chest.transform.position) * 2;
+        int rangeShot = (int)Vector3.Distance(predictedPos, chest.transform.position) * 2;
         //For Help Lose
         if (GameController.instance.level <= 5 && Manager.instance.player.curHp < Manager.instance.player.hp) {
 
@@ -203,18 +203,17 @@ public class EnemyController : StickManController {
             willMove = Random.Range(0, 2);
             switch (willMove) {
                 case 0:
-                    predictePos = new Vector3(predictePos.x, predictePos.y + trayUp * 1.5f, predictePos.z);
+                    predictedPos = new Vector3(predictedPos.x, predictedPos.y + trayUp * 1.5f, predictedPos.z);
                     break;
                 case 1:
-                    predictePos = new Vector3(predictePos.x, predictePos.y - trayUp * 0.5f, predictePos.z);
+                    predictedPos = new Vector3(predictedPos.x, predictedPos.y - trayUp * 0.5f, predictedPos.z);
                     break;
             }
 
-            distance = (predictePos - chest.position).magnitude;
-            FireX = (predictePos.x - chest.position.x) / (rangeShot * Time.fixedDeltaTime);
+            FireX = (predictedPos.x - chest.position.x) / (rangeShot * Time.fixedDeltaTime);
             // Velocity for a ballistic arc: the vertical part adds the gravity drop over the same
             // number of steps.
-            FireY = ((predictePos.y - chest.position.y) + (rangeShot - 1) * g * rangeShot * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) / (rangeShot * Time.fixedDeltaTime);
+            FireY = ((predictedPos.y - chest.position.y) + (rangeShot - 1) * g * rangeShot * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) / (rangeShot * Time.fixedDeltaTime);
             hieuchinh = Mathf.Atan2(FireY, FireX);
             force = FireX / bow.ratioPerForce;
             ForceToFire = force * Mathf.Cos(hieuchinh);
@@ -234,14 +233,14 @@ public class EnemyController : StickManController {
                 int willWrongShot = Random.Range(0, 3);
                 switch (willWrongShot) {
                     case 0:
-                        predictePos = new Vector3(predictePos.x + poseX, predictePos.y, predictePos.z);
+                        predictedPos = new Vector3(predictedPos.x + poseX, predictedPos.y, predictedPos.z);
                         break;
                     case 1:
-                        predictePos = new Vector3(predictePos.x, predictePos.y + poseY, predictePos.z);
+                        predictedPos = new Vector3(predictedPos.x, predictedPos.y + poseY, predictedPos.z);
                         break;
                     case 2:
                         // The low offset adds 2 more, so it drops 7 to 10 units below.
-                        predictePos = new Vector3(predictePos.x, predictePos.y - poseY - 2, predictePos.z);
+                        predictedPos = new Vector3(predictedPos.x, predictedPos.y - poseY - 2, predictedPos.z);
                         break;
                 }
             } else {
@@ -259,8 +258,8 @@ public class EnemyController : StickManController {
                 return;
             }
         }
-        FireX = (predictePos.x - chest.position.x) / (rangeShot * Time.fixedDeltaTime);
-        FireY = ((predictePos.y - chest.position.y) + (rangeShot - 1) * g * rangeShot * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) / (rangeShot * Time.fixedDeltaTime);
+        FireX = (predictedPos.x - chest.position.x) / (rangeShot * Time.fixedDeltaTime);
+        FireY = ((predictedPos.y - chest.position.y) + (rangeShot - 1) * g * rangeShot * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) / (rangeShot * Time.fixedDeltaTime);
         hieuchinh = Mathf.Atan2(FireY, FireX);
         force = FireX / bow.ratioPerForce;
         ForceToFire = force * Mathf.Cos(hieuchinh);
@@ -276,19 +275,16 @@ public class EnemyController : StickManController {
             effectHead.gameObject.SetActive(true);
             effectHead.Play();
             SpawnHeadShot();
-            float curHp = this.curHp;
             this.curHp -= damage * 2;
             SpawnDamageGotTxt(Color.yellow, damage * 2);
         } else {
             effectBody.gameObject.SetActive(true);
             effectBody.Play();
-            float curHp = this.curHp;
             this.curHp -= damage;
             SpawnDamageGotTxt(Color.white, damage);
         }
 
         SetHealthBar(true);
-        // Uses the HP captured before damage, so death is decided on that earlier value.
         if (curHp <= 0) {
             isDie = true;
             if (isHeadShot) {
@@ -323,25 +319,25 @@ public class EnemyController : StickManController {
         }
     }
 
-    public void SpawnDamageGotTxt(Color color, float dame) {
+    public void SpawnDamageGotTxt(Color color, float damage) {
         GameObject damageGotTxt = prefabDamageGotTxt.Spawn(UIManager.instance.poolUI);
         damageGotTxt.transform.localScale = Vector3.one;
         // The offset of the enemy from the camera in screen pixels, used as UI position relative
         // to screen centre.
-        Vector3 ligthScale = (Camera.main.WorldToScreenPoint(new Vector3(transform.position.x, transform.position.y, transform.position.z)) - Camera.main.WorldToScreenPoint(Vector3.zero))
+        Vector3 screenOffset = (Camera.main.WorldToScreenPoint(transform.position) - Camera.main.WorldToScreenPoint(Vector3.zero))
                                 - (Camera.main.WorldToScreenPoint(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, 0)) - Camera.main.WorldToScreenPoint(Vector3.zero));
         // Tall screens (9:16 or narrower) scale to a 1080-wide reference, others to a 1920-tall
         // one, keeping text in UI units.
         if ((float)Screen.width / (float)Screen.height <= 0.5625f) {
-            ligthScale = new Vector3(ligthScale.x * (1080f / Screen.width), ligthScale.y * (1080f / Screen.width), ligthScale.z);
+            screenOffset = new Vector3(screenOffset.x * (1080f / Screen.width), screenOffset.y * (1080f / Screen.width), screenOffset.z);
         } else {
-            ligthScale = new Vector3(ligthScale.x * (1920f / Screen.height), ligthScale.y * (1920f / Screen.height), ligthScale.z);
+            screenOffset = new Vector3(screenOffset.x * (1920f / Screen.height), screenOffset.y * (1920f / Screen.height), screenOffset.z);
         }
-        damageGotTxt.transform.localPosition = new Vector3(ligthScale.x, ligthScale.y + 100, 0);
+        damageGotTxt.transform.localPosition = new Vector3(screenOffset.x, screenOffset.y + 100, 0);
         damageGotTxt.GetComponent<UILabel>().color = color;
 
         // Displayed damage is the internal value ×11, rounded, so 1.0 shows as "-11".
-        damageGotTxt.GetComponent<UILabel>().text = "-" + Mathf.RoundToInt(dame * 11);
+        damageGotTxt.GetComponent<UILabel>().text = "-" + Mathf.RoundToInt(damage * 11);
         int posX = 0;
         int posY = 0;
         if (directionFire == DirectionFire.Right) {
@@ -357,17 +353,17 @@ public class EnemyController : StickManController {
     public void SpawnHeadShot() {
         GameObject headShotTxt = prefabHeadShotTxt.Spawn(UIManager.instance.poolUI);
         headShotTxt.transform.localScale = Vector3.zero;
-        Vector3 ligthScale = (Camera.main.WorldToScreenPoint(new Vector3(transform.position.x, transform.position.y, transform.position.z)) - Camera.main.WorldToScreenPoint(Vector3.zero))
+        Vector3 screenOffset = (Camera.main.WorldToScreenPoint(transform.position) - Camera.main.WorldToScreenPoint(Vector3.zero))
                                 - (Camera.main.WorldToScreenPoint(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, 0)) - Camera.main.WorldToScreenPoint(Vector3.zero));
         if ((float)Screen.width / (float)Screen.height <= 0.5625f) {
-            ligthScale = new Vector3(ligthScale.x * (1080f / Screen.width), ligthScale.y * (1080f / Screen.width), ligthScale.z);
+            screenOffset = new Vector3(screenOffset.x * (1080f / Screen.width), screenOffset.y * (1080f / Screen.width), screenOffset.z);
         } else {
-            ligthScale = new Vector3(ligthScale.x * (1920f / Screen.height), ligthScale.y * (1920f / Screen.height), ligthScale.z);
+            screenOffset = new Vector3(screenOffset.x * (1920f / Screen.height), screenOffset.y * (1920f / Screen.height), screenOffset.z);
         }
         if (directionFire == DirectionFire.Left) {
-            headShotTxt.transform.localPosition = new Vector3(ligthScale.x - 100, ligthScale.y + 20, 0);
+            headShotTxt.transform.localPosition = new Vector3(screenOffset.x - 100, screenOffset.y + 20, 0);
         } else {
-            headShotTxt.transform.localPosition = new Vector3(ligthScale.x + 100, ligthScale.y + 20, 0);
+            headShotTxt.transform.localPosition = new Vector3(screenOffset.x + 100, screenOffset.y + 20, 0);
         }
         headShotTxt.GetComponent<TweenUI>().OnStart(1f);
     }

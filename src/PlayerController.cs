@@ -131,8 +131,6 @@ public class PlayerController : StickManController
                     if (canFire)
                         if (Input.touchCount > 0)
                         {
-                            int touches = Input.touches[Input.touchCount - 1].fingerId;
-
                             // A new touch restarts the draw, so the next branch sets a fresh start
                             // point.
                             if (Input.touches[Input.touchCount - 1].phase == TouchPhase.Began)
@@ -162,7 +160,7 @@ public class PlayerController : StickManController
                                 }
                                 // The world-space touch point is the origin for the draw vector.
                                 // pos1 is used only for UI placement.
-                                Vector3 test = Camera.main.ScreenToWorldPoint(Input.touches[Input.touchCount - 1].position);
+                                Vector3 touchWorldPos = Camera.main.ScreenToWorldPoint(Input.touches[Input.touchCount - 1].position);
                                 UIManager.instance.startPoint.SetActive(true);
                                 UIManager.instance.startPoint.transform.localPosition = pos1;
                                 UIManager.instance.linePoint.gameObject.SetActive(true);
@@ -177,7 +175,7 @@ public class PlayerController : StickManController
                                 {
                                     bow.isInitial = false;
                                     bow.drawingBow = true;
-                                    bow.startPos = test;
+                                    bow.startPos = touchWorldPos;
                                 }
                             }
                             else
@@ -260,14 +258,12 @@ public class PlayerController : StickManController
         {
             effectHead.gameObject.SetActive(true);
             effectHead.Play();
-            float curHpTemp = curHp;
             curHp -= damage * 2;
         }
         else
         {
             effectBody.gameObject.SetActive(true);
             effectBody.Play();
-            float curHpTemp = curHp;
             curHp -= damage;
         }
 
@@ -350,11 +346,11 @@ public class PlayerController : StickManController
     public void Jump(Vector3 target)
     {
         OnPauseGame();
-        float loopCount = 0.5f;
+        float jumpDuration = 0.5f;
         // Jump length comes from skeleton animation index 21's duration minus 0.1, replacing the
         // 0.5 default.
-        loopCount = skeletonAnimController.skeletonAnimation.skeletonDataAsset.GetSkeletonData(true).animations.Items[21].duration - 0.1f;
-        jumpPerformer.Jump(target, 0f, loopCount);
+        jumpDuration = skeletonAnimController.skeletonAnimation.skeletonDataAsset.GetSkeletonData(true).animations.Items[21].duration - 0.1f;
+        jumpPerformer.Jump(target, 0f, jumpDuration);
     }
 
     public void OnEndJump(Vector3 playerPos)

@@ -60,37 +60,37 @@ public class RainArrow : MonoBehaviour
 
     public void OnStart()
     {
-        foreach (Transform hitCollgroup in transform)
+        foreach (Transform arrowGroup in transform)
         {
             for (int i = 0; i < countArrow; i++)
             {
                 // Arrows are parented to each group, so the total is child count × countArrow.
-                GameObject temp = GameController.instance.skins[GameController.instance.currentSkin].arrow.Spawn(hitCollgroup);
+                GameObject arrow = GameController.instance.skins[GameController.instance.currentSkin].arrow.Spawn(arrowGroup);
 
                 // Only the first matching element flag of the bow is copied. Bind arrows skip
                 // OnAddItem.
                 if (GameController.instance.skins[GameController.instance.currentSkin].bow.GetComponent<BowController>().isFireArrow)
                 {
-                    temp.GetComponent<ArrowController>().isFireArrow = true;
-                    temp.GetComponent<ArrowController>().OnAddItem();
+                    arrow.GetComponent<ArrowController>().isFireArrow = true;
+                    arrow.GetComponent<ArrowController>().OnAddItem();
                 }
                 else if (GameController.instance.skins[GameController.instance.currentSkin].bow.GetComponent<BowController>().isIceArrow)
                 {
-                    temp.GetComponent<ArrowController>().isIceArrow = true;
-                    temp.GetComponent<ArrowController>().OnAddItem();
+                    arrow.GetComponent<ArrowController>().isIceArrow = true;
+                    arrow.GetComponent<ArrowController>().OnAddItem();
                 }
                 else if (GameController.instance.skins[GameController.instance.currentSkin].bow.GetComponent<BowController>().isBombArrow)
                 {
-                    temp.GetComponent<ArrowController>().isBombArrow = true;
-                    temp.GetComponent<ArrowController>().OnAddItem();
+                    arrow.GetComponent<ArrowController>().isBombArrow = true;
+                    arrow.GetComponent<ArrowController>().OnAddItem();
                 }
                 else if (GameController.instance.skins[GameController.instance.currentSkin].bow.GetComponent<BowController>().isBindArrow)
                 {
-                    temp.GetComponent<ArrowController>().isBindArrow = true;
+                    arrow.GetComponent<ArrowController>().isBindArrow = true;
                 }
 
-                listArrow.Add(temp.GetComponent<ArrowController>());
-                temp.GetComponent<ArrowController>().OnPreStart(0);
+                listArrow.Add(arrow.GetComponent<ArrowController>());
+                arrow.GetComponent<ArrowController>().OnPreStart(0);
             }
         }
 
@@ -111,23 +111,23 @@ public class RainArrow : MonoBehaviour
         isActive = true;
 
         // Computed once, so every arrow in the volley shares the same vertical speed.
-        float rdSpeedVertical = CaculateSpeed();
+        float speedVertical = CaculateSpeed();
 
         while (listArrow.Count > 0)
         {
             // A random pick then RemoveAt fires each arrow exactly once, 0.02 s apart.
             int rd = Random.Range(0, listArrow.Count);
-            float rdSpeedHorizontal = 0;
+            float speedHorizontal = 0;
             if (Manager.instance.curDirOfPlayer == DirectionFire.Right)
             {
-                rdSpeedHorizontal = -50f;
+                speedHorizontal = -50f;
             }
             else
             {
-                rdSpeedHorizontal = 50f;
+                speedHorizontal = 50f;
             }
-            listArrow[rd].horizontalSpeed = rdSpeedHorizontal;
-            listArrow[rd].verticalSpeed = rdSpeedVertical;
+            listArrow[rd].horizontalSpeed = speedHorizontal;
+            listArrow[rd].verticalSpeed = speedVertical;
             // Damage, fire time and freeze time are read from the current skin's bow at each shot.
             listArrow[rd].OnStart(GameController.instance.skins[GameController.instance.currentSkin].bow.GetComponent<BowController>().damage, GameController.instance.skins[GameController.instance.currentSkin].bow.GetComponent<BowController>().timeFire, GameController.instance.skins[GameController.instance.currentSkin].bow.GetComponent<BowController>().timeFreeze, true);
             SoundAndAudioManager.instance.SetAudioOther(SoundAndAudioManager.instance.rainArrow, listArrow[rd].GetComponent<AudioSource>());
@@ -156,8 +156,8 @@ public class RainArrow : MonoBehaviour
         {
             horizontalSpeedRainArrow = 50;
         }
-        float tempVertical = 0;
-        float ripY = 0;
+        float verticalSpeed = 0;
+        float targetY = 0;
         int countAlive = 0;
         if (Manager.instance.player!=null&&!Manager.instance.player.isDie)
         {
@@ -167,7 +167,7 @@ public class RainArrow : MonoBehaviour
                 // first living non-player found sets the target y.
                 if (col.GetChild(0).GetComponent<StickManController>().typeStickMan != TypeStickMan.Player && !col.GetChild(0).GetComponent<StickManController>().isDie)
                 {
-                    ripY = col.GetChild(0).position.y;
+                    targetY = col.GetChild(0).position.y;
                     countAlive++;
                     break;
                 }
@@ -175,17 +175,17 @@ public class RainArrow : MonoBehaviour
             if ( countAlive > 0)
             {
                 float time = (-Manager.instance.player.transform.position.x - transform.position.x) / horizontalSpeedRainArrow / 0.02f;
-                tempVertical = (ripY - transform.position.y) / Mathf.Abs(time) / 0.02f;
+                verticalSpeed = (targetY - transform.position.y) / Mathf.Abs(time) / 0.02f;
             }
             else
             {
                 // With no living enemy, the arrows aim at the player's own height.
                 float time = (-Manager.instance.player.transform.position.x - transform.position.x) / horizontalSpeedRainArrow / 0.02f;
-                tempVertical = (Manager.instance.player.transform.position.y - transform.position.y) / Mathf.Abs(time) / 0.02f;
+                verticalSpeed = (Manager.instance.player.transform.position.y - transform.position.y) / Mathf.Abs(time) / 0.02f;
             }
             
         }
 
-        return tempVertical;
+        return verticalSpeed;
 	}
 }

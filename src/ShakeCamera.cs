@@ -40,8 +40,7 @@ public class ShakeCamera : MonoBehaviour
     {
         if (shakeTimer > 0)
         {
-            Vector2 shakePos = shakeAmount;
-            cam.position = new Vector3(cam.position.x + shakePos.x, cam.position.y + shakePos.y, cam.position.z);
+            cam.position = new Vector3(cam.position.x + shakeAmount.x, cam.position.y + shakeAmount.y, cam.position.z);
             // shakeDur counts frames, not seconds. A value of 2.5 gives three frames of offset.
             shakeTimer -= 1;
         }

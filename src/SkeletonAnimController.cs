@@ -52,7 +52,7 @@ public class SkeletonAnimController : MonoBehaviour
         {
             // Only the player turns to face the other way after landing, and PlayerController is
             // told where it landed.
-            skeletonAnimation.Skeleton.FlipX = skeletonAnimation.Skeleton.FlipX ? false : true;
+            skeletonAnimation.Skeleton.FlipX = !skeletonAnimation.Skeleton.FlipX;
             gameObject.transform.GetComponent<PlayerController>().OnEndJump(transform.position);
         }
         

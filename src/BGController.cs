@@ -117,23 +117,23 @@ public class BGController : MonoBehaviour
     {
         // 0.5625 is 9:16 portrait; wider screens stretch horizontally, e.g. 3:4 gives 0.75/0.5625
         // ≈ 1.33. Narrower screens keep scale 1.
-        float titleWidthPerHeight = (float)Screen.width / (float)Screen.height;
-        float numFail = titleWidthPerHeight / 0.5625f;
-        if (numFail > 1)
+        float widthPerHeight = (float)Screen.width / (float)Screen.height;
+        float stretchX = widthPerHeight / 0.5625f;
+        if (stretchX > 1)
         {
-            transform.localScale = new Vector3(numFail, 1, 1);
-            bgFollowCam.localScale = new Vector3(numFail, 1, 1);
+            transform.localScale = new Vector3(stretchX, 1, 1);
+            bgFollowCam.localScale = new Vector3(stretchX, 1, 1);
         }
 
     }
 
     public void ResizeLoadingScene()
     {
-        float titleWidthPerHeight = (float)Screen.width / (float)Screen.height;
-        float numFail = titleWidthPerHeight / 0.5625f;
-        if (numFail > 1)
+        float widthPerHeight = (float)Screen.width / (float)Screen.height;
+        float stretchX = widthPerHeight / 0.5625f;
+        if (stretchX > 1)
         {
-            transform.localScale = new Vector3(numFail, 1, 1);
+            transform.localScale = new Vector3(stretchX, 1, 1);
         }
     }
 }

@@ -15,7 +15,7 @@ public class CrownController : MonoBehaviour {
         float rotationZ = target.eulerAngles.z;
         // At rotation 0 the crown sits at target + (0.48, 1.5); at 90 degrees it sits at target +
         // (0, 1.98).
-        Vector3 position = new Vector3(0.48f * Mathf.Cos(rotationZ * Mathf.Deg2Rad) + target.transform.position.x, 0.48f * Mathf.Sin(rotationZ * Mathf.Deg2Rad) + target.position.y + 1.5f, 0);
+        Vector3 position = new Vector3(0.48f * Mathf.Cos(rotationZ * Mathf.Deg2Rad) + target.position.x, 0.48f * Mathf.Sin(rotationZ * Mathf.Deg2Rad) + target.position.y + 1.5f, 0);
         transform.position = position;
         transform.rotation = Quaternion.identity;
     }

@@ -27,7 +27,7 @@ public class DiamondBonusEffect : MonoBehaviour
 		ExplosionDiamond(diamond);
 	}
 
-	public void ExplosionDiamond (int coinAdd)
+	public void ExplosionDiamond (int diamond)
 	{
 		for (int i = 0; i < diamondJumps.Length; i++)
 		{
@@ -63,11 +63,11 @@ public class DiamondBonusEffect : MonoBehaviour
 			diamondJumps[i].GetComponent<TweenScale>().PlayForward();
 		}
 
-		StartCoroutine(EventAnimation(coinAdd));
+		StartCoroutine(EventAnimation(diamond));
 
 	}
 
-	public IEnumerator EventAnimation (int coinAdd)
+	public IEnumerator EventAnimation (int diamond)
 	{
 		// This matches the 0.4 s tweens, so the jumps start from the burst positions.
 		yield return new WaitForSeconds(0.4f);
@@ -78,16 +78,16 @@ public class DiamondBonusEffect : MonoBehaviour
 			diamondJumps[i].GetComponent<CoinJump>().OnStart(UIManager.instance.diamondMainPanel.localPosition + UIManager.instance.topRight.localPosition, 1f, 200);
 		}
 
-		StartCoroutine(End(coinAdd));
+		StartCoroutine(End(diamond));
 	}
 
-	public IEnumerator End (int coinAdd)
+	public IEnumerator End (int diamond)
 	{
 		yield return new WaitForSeconds(1f);
 		fx.Play();
 
 		// Code after deactivation still runs in this frame, so the credit call is reached.
 		gameObject.SetActive(false);
-		UIManager.instance.RunEffectDiamond(coinAdd,true);
+		UIManager.instance.RunEffectDiamond(diamond,true);
 	}
 }

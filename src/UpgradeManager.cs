@@ -205,7 +205,6 @@ public class UpgradeManager : MonoBehaviour
     /// </summary>
     public float GetDamageUpgrade(int id)
     {
-        float temp = GameController.instance.skins[id].damage * 0.3f * bowLevel[id];
-        return temp;
+        return GameController.instance.skins[id].damage * 0.3f * bowLevel[id];
     }
 }

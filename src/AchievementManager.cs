@@ -87,9 +87,9 @@ public class AchievementManager : MonoBehaviour
                     // bar and for the "a/b" text. For example, stored 4 with countMission 5 shows
                     // 3/5 and a bar of 0.6.
                     case Achievement.CompleteBlackList:
-                        // Each operand is cast to float before dividing. Integer division would
+                        // The count is cast to float before dividing. Integer division would
                         // round every partial ratio down to 0.
-                        progressImg[i].fillAmount = ((float)PlayerPrefs.GetInt("IndexBlackList") - 1) / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = ((float)PlayerPrefs.GetInt("IndexBlackList") - 1) / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         // Strictly greater than is the same test as "stored minus one is at least
                         // countMission". Stored 6 against countMission 5 shows claim, while stored
                         // 5 still shows 4/5.
@@ -114,7 +114,7 @@ public class AchievementManager : MonoBehaviour
                     // at least countMission. For example, 10 of 10 is claimable, and 9 of 10 shows
                     // "9/10" with a bar of 0.9.
                     case Achievement.PlayGameNTime:
-                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("PlayGameNTime") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("PlayGameNTime") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (PlayerPrefs.GetInt("PlayGameNTime") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -133,7 +133,7 @@ public class AchievementManager : MonoBehaviour
                     case Achievement.ReachLevels:
                         // Progress here comes from the live player level, not from a PlayerPrefs
                         // counter.
-                        progressImg[i].fillAmount = (float)GameController.instance.level / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)GameController.instance.level / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (GameController.instance.level >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -151,7 +151,7 @@ public class AchievementManager : MonoBehaviour
                         break;
                     case Achievement.RechargeNTime:
                         // This case reads the "UseMoney" key, not a key named after the goal type.
-                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseMoney") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseMoney") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (PlayerPrefs.GetInt("UseMoney") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -168,7 +168,7 @@ public class AchievementManager : MonoBehaviour
                         }
                         break;
                     case Achievement.SpinLuckySpin:
-                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("SpinLucky") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("SpinLucky") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (PlayerPrefs.GetInt("SpinLucky") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -187,7 +187,7 @@ public class AchievementManager : MonoBehaviour
                     case Achievement.UnlockSkins:
                         // Counts the entries in GameController.instance.skinUnLock, so every item
                         // in that collection counts towards the goal.
-                        progressImg[i].fillAmount = (float)GameController.instance.skinUnLock.Count / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)GameController.instance.skinUnLock.Count / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (GameController.instance.skinUnLock.Count >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -204,7 +204,7 @@ public class AchievementManager : MonoBehaviour
                         }
                         break;
                     case Achievement.UseHealNTime:
-                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseHealItem") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseHealItem") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (PlayerPrefs.GetInt("UseHealItem") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -221,7 +221,7 @@ public class AchievementManager : MonoBehaviour
                         }
                         break;
                     case Achievement.UseShieldNTime:
-                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseShieldItem") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseShieldItem") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (PlayerPrefs.GetInt("UseShieldItem") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -238,7 +238,7 @@ public class AchievementManager : MonoBehaviour
                         }
                         break;
                     case Achievement.UsePierceNTime:
-                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UsePierceItem") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UsePierceItem") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (PlayerPrefs.GetInt("UsePierceItem") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -255,7 +255,7 @@ public class AchievementManager : MonoBehaviour
                         }
                         break;
                     case Achievement.UseBuffArrowNTime:
-                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseBuffArrowItem") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseBuffArrowItem") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (PlayerPrefs.GetInt("UseBuffArrowItem") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -272,7 +272,7 @@ public class AchievementManager : MonoBehaviour
                         }
                         break;
                     case Achievement.KillNEnemy:
-                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("KillEnemy") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("KillEnemy") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (PlayerPrefs.GetInt("KillEnemy") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -289,7 +289,7 @@ public class AchievementManager : MonoBehaviour
                         }
                         break;
                     case Achievement.HeadshotNTime:
-                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("HeadShot") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("HeadShot") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (PlayerPrefs.GetInt("HeadShot") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -306,7 +306,7 @@ public class AchievementManager : MonoBehaviour
                         }
                         break;
                     case Achievement.UpgradeDamageNTime:
-                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UpgradeDamage") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UpgradeDamage") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (PlayerPrefs.GetInt("UpgradeDamage") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -323,7 +323,7 @@ public class AchievementManager : MonoBehaviour
                         }
                         break;
                     case Achievement.UpgradeHealthNTime:
-                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UpgradeHealth") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UpgradeHealth") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (PlayerPrefs.GetInt("UpgradeHealth") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -340,7 +340,7 @@ public class AchievementManager : MonoBehaviour
                         }
                         break;
                     case Achievement.WatchAdsNTimes:
-                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("AmountWatchAds") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                        progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("AmountWatchAds") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                         if (PlayerPrefs.GetInt("AmountWatchAds") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                         {
                             progressTxt[i].text = "claim";
@@ -536,7 +536,7 @@ public class AchievementManager : MonoBehaviour
                 case 0:
                     // If the next tier's target is already met, the slot goes straight back to
                     // "claim". A player with a high counter can then claim several tiers in a row.
-                    progressImg[i].fillAmount = (float)GameController.instance.level / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)GameController.instance.level / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (GameController.instance.level >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -553,7 +553,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 1:
-                    progressImg[i].fillAmount = (float)GameController.instance.skinUnLock.Count / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)GameController.instance.skinUnLock.Count / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (GameController.instance.skinUnLock.Count >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -572,7 +572,7 @@ public class AchievementManager : MonoBehaviour
                 case 2:
                     // Same minus-one reading and strictly-greater test as the blacklist case in
                     // LoadDataAchievement.
-                    progressImg[i].fillAmount = ((float)PlayerPrefs.GetInt("IndexBlackList") -1) / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = ((float)PlayerPrefs.GetInt("IndexBlackList") -1) / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("IndexBlackList") > scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -589,7 +589,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 3:
-                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("PlayGameNTime") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("PlayGameNTime") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("PlayGameNTime") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -606,7 +606,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 4:
-                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("SpinLucky") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("SpinLucky") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("SpinLucky") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -623,7 +623,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 5:
-                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("AmountWatchAds") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("AmountWatchAds") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("AmountWatchAds") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -640,7 +640,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 6:
-                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseMoney") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseMoney") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("UseMoney") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -657,7 +657,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 7:
-                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseHealItem") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseHealItem") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("UseHealItem") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -674,7 +674,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 8:
-                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("KillEnemy") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("KillEnemy") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("KillEnemy") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -691,7 +691,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 9:
-                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("HeadShot") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("HeadShot") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("HeadShot") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -708,7 +708,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 10:
-                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseShieldItem") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseShieldItem") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("UseShieldItem") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -725,7 +725,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 11:
-                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UsePierceItem") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UsePierceItem") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("UsePierceItem") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -742,7 +742,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 12:
-                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseBuffArrowItem") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UseBuffArrowItem") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("UseBuffArrowItem") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -759,7 +759,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 13:
-                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UpgradeDamage") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UpgradeDamage") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("UpgradeDamage") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";
@@ -776,7 +776,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     break;
                 case 14:
-                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UpgradeHealth") / (float)scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
+                    progressImg[i].fillAmount = (float)PlayerPrefs.GetInt("UpgradeHealth") / scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission;
                     if (PlayerPrefs.GetInt("UpgradeHealth") >= scriptableObjectAchievement.achievement[i].contentWeekMissions[typeArray[i]].countMission)
                     {
                         progressTxt[i].text = "claim";

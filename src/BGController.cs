@@ -117,7 +117,7 @@ public class BGController : MonoBehaviour
     {
         // 0.5625 is 9:16 portrait; wider screens stretch horizontally, e.g. 3:4 gives 0.75/0.5625
         // ≈ 1.33. Narrower screens keep scale 1.
-        float widthPerHeight = (float)Screen.width / (float)Screen.height;
+        float widthPerHeight = (float)Screen.width / Screen.height;
         float stretchX = widthPerHeight / 0.5625f;
         if (stretchX > 1)
         {
@@ -129,7 +129,7 @@ public class BGController : MonoBehaviour
 
     public void ResizeLoadingScene()
     {
-        float widthPerHeight = (float)Screen.width / (float)Screen.height;
+        float widthPerHeight = (float)Screen.width / Screen.height;
         float stretchX = widthPerHeight / 0.5625f;
         if (stretchX > 1)
         {

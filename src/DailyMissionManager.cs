@@ -273,47 +273,47 @@ public class DailyMissionManager : MonoBehaviour
                     // Progress is the counter divided by the target, e.g. 3 levels of a 5-level
                     // mission gives 0.6. A counter above the target gives a ratio above 1, and the
                     // label can read 7/5.
-                    progress = (float)PlayerPrefs.GetInt("CountPassLevel") / (float)scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
+                    progress = (float)PlayerPrefs.GetInt("CountPassLevel") / scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     progressMissionImg[i].fillAmount = progress;
                     acceptTxt[i].text = PlayerPrefs.GetInt("CountPassLevel") + "/" + scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     break;
                 case DailyMission.UseNHeal:
                     NGUITools.AddChild(iconParent[i].gameObject, iconUseHeal);
-                    progress = (float)PlayerPrefs.GetInt("UseNHeal") / (float)scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
+                    progress = (float)PlayerPrefs.GetInt("UseNHeal") / scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     progressMissionImg[i].fillAmount = progress;
                     acceptTxt[i].text = PlayerPrefs.GetInt("UseNHeal") + "/" + scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     break;
                 case DailyMission.UseNShield:
                     NGUITools.AddChild(iconParent[i].gameObject, iconUseShield);
-                    progress = (float)PlayerPrefs.GetInt("UseNShield") / (float)scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
+                    progress = (float)PlayerPrefs.GetInt("UseNShield") / scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     progressMissionImg[i].fillAmount = progress;
                     acceptTxt[i].text = PlayerPrefs.GetInt("UseNShield") + "/" + scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     break;               
                     
                 case DailyMission.UseNBreakShied:
                     NGUITools.AddChild(iconParent[i].gameObject, iconUseBreakShield);
-                    progress = (float)PlayerPrefs.GetInt("UseNPierce") / (float)scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
+                    progress = (float)PlayerPrefs.GetInt("UseNPierce") / scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     progressMissionImg[i].fillAmount = progress;
                     acceptTxt[i].text = PlayerPrefs.GetInt("UseNPierce") + "/" + scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     break;     
                     
                 case DailyMission.UseNBuffArrow:
                     NGUITools.AddChild(iconParent[i].gameObject, iconUseBuffArrow);
-                    progress = (float)PlayerPrefs.GetInt("UseNBuffArrow") / (float)scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
+                    progress = (float)PlayerPrefs.GetInt("UseNBuffArrow") / scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     progressMissionImg[i].fillAmount = progress;
                     acceptTxt[i].text = PlayerPrefs.GetInt("UseNBuffArrow") + "/" + scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     break;     
                     
                 case DailyMission.WatchAdsNTimes:
                     NGUITools.AddChild(iconParent[i].gameObject, iconWatchAds);
-                    progress = (float)PlayerPrefs.GetInt("WatchAds") / (float)scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
+                    progress = (float)PlayerPrefs.GetInt("WatchAds") / scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     progressMissionImg[i].fillAmount = progress;
                     acceptTxt[i].text = PlayerPrefs.GetInt("WatchAds") + "/" + scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     break;
                 
                 case DailyMission.WinAbsoluteNTime:
                     NGUITools.AddChild(iconParent[i].gameObject, iconWinAbsolute);
-                    progress = (float)PlayerPrefs.GetInt("WinAbsoluteNTime") / (float)scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
+                    progress = (float)PlayerPrefs.GetInt("WinAbsoluteNTime") / scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     progressMissionImg[i].fillAmount = progress;
                     acceptTxt[i].text = PlayerPrefs.GetInt("WinAbsoluteNTime") + "/" + scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     break;
@@ -321,19 +321,19 @@ public class DailyMissionManager : MonoBehaviour
 
                 case DailyMission.Headshot:
                     NGUITools.AddChild(iconParent[i].gameObject, iconHeadShot);
-                    progress = (float)PlayerPrefs.GetInt("HeadShotMission") / (float)scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
+                    progress = (float)PlayerPrefs.GetInt("HeadShotMission") / scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     progressMissionImg[i].fillAmount = progress;
                     acceptTxt[i].text = PlayerPrefs.GetInt("HeadShotMission") + "/" + scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     break;
                 case DailyMission.UpgradeDamage:
                     NGUITools.AddChild(iconParent[i].gameObject, iconUpgradeDamage);
-                    progress = (float)PlayerPrefs.GetInt("UpgradeDamageMisson") / (float)scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
+                    progress = (float)PlayerPrefs.GetInt("UpgradeDamageMisson") / scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     progressMissionImg[i].fillAmount = progress;
                     acceptTxt[i].text = PlayerPrefs.GetInt("UpgradeDamageMisson") + "/" + scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     break;
                 case DailyMission.UpgradeHealth:
                     NGUITools.AddChild(iconParent[i].gameObject, iconUpgradeHealth);
-                    progress = (float)PlayerPrefs.GetInt("UpgradeHealthMisson") / (float)scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
+                    progress = (float)PlayerPrefs.GetInt("UpgradeHealthMisson") / scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     progressMissionImg[i].fillAmount = progress;
                     acceptTxt[i].text = PlayerPrefs.GetInt("UpgradeHealthMisson") + "/" + scriptableObjectMission.weekMissions[i].contentWeekMissions[contentMission[i]].countMission;
                     break;

@@ -328,7 +328,7 @@ public class EnemyController : StickManController {
                                 - (Camera.main.WorldToScreenPoint(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, 0)) - Camera.main.WorldToScreenPoint(Vector3.zero));
         // Tall screens (9:16 or narrower) scale to a 1080-wide reference, others to a 1920-tall
         // one, keeping text in UI units.
-        if ((float)Screen.width / (float)Screen.height <= 0.5625f) {
+        if ((float)Screen.width / Screen.height <= 0.5625f) {
             screenOffset = new Vector3(screenOffset.x * (1080f / Screen.width), screenOffset.y * (1080f / Screen.width), screenOffset.z);
         } else {
             screenOffset = new Vector3(screenOffset.x * (1920f / Screen.height), screenOffset.y * (1920f / Screen.height), screenOffset.z);
@@ -355,7 +355,7 @@ public class EnemyController : StickManController {
         headShotTxt.transform.localScale = Vector3.zero;
         Vector3 screenOffset = (Camera.main.WorldToScreenPoint(transform.position) - Camera.main.WorldToScreenPoint(Vector3.zero))
                                 - (Camera.main.WorldToScreenPoint(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, 0)) - Camera.main.WorldToScreenPoint(Vector3.zero));
-        if ((float)Screen.width / (float)Screen.height <= 0.5625f) {
+        if ((float)Screen.width / Screen.height <= 0.5625f) {
             screenOffset = new Vector3(screenOffset.x * (1080f / Screen.width), screenOffset.y * (1080f / Screen.width), screenOffset.z);
         } else {
             screenOffset = new Vector3(screenOffset.x * (1920f / Screen.height), screenOffset.y * (1920f / Screen.height), screenOffset.z);

@@ -30,7 +30,7 @@ public class HealthBarController : MonoBehaviour
        
         // 0.5625 is 1080/1920. Narrower screens scale by width and wider ones by height, so the UI
         // stays in a 1080x1920 reference space. For example, a 540-wide screen doubles the offset.
-        if (((float)Screen.width / (float)Screen.height) <= 0.5625f)
+        if (((float)Screen.width / Screen.height) <= 0.5625f)
         {
             endPoint = new Vector3(endPoint.x * (1080f / Screen.width), endPoint.y * (1080f / Screen.width), endPoint.z);
             transform.localPosition = endPoint;

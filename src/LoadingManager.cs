@@ -18,7 +18,7 @@ public class LoadingManager : MonoBehaviour
         Application.targetFrameRate = 60;
         // The aspect ratio is kept while the width is fixed at 720. For example, a 1080x2340
         // screen gives a ratio of about 2.1667, which sets 720x1560.
-        float ratio = (float)Screen.height / (float)Screen.width;
+        float ratio = (float)Screen.height / Screen.width;
         Screen.SetResolution(720, Mathf.RoundToInt(720 * ratio), true);
         if(PlayerPrefs.GetInt("IsFirstPlay") == 0)
         {

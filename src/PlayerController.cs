@@ -150,7 +150,7 @@ public class PlayerController : StickManController
                                 // the same 0.5625 aspect rule as the health bar, then adds the
                                 // camera Y so it lines up with UI elements that follow the camera.
                                 Vector3 pos1 = new Vector3(Input.touches[Input.touchCount - 1].position.x - Screen.width / 2f, Input.touches[Input.touchCount - 1].position.y - Screen.height / 2f, 0);
-                                if (((float)Screen.width / (float)Screen.height) <= 0.5625f)
+                                if (((float)Screen.width / Screen.height) <= 0.5625f)
                                 {
                                     pos1 = new Vector3(pos1.x / (Screen.width / 1080f), pos1.y / (Screen.width / 1080f) + Camera.main.transform.position.y, pos1.z);
                                 }
@@ -198,7 +198,7 @@ public class PlayerController : StickManController
                                     #region UpdateLine
                                     Vector3 pos = new Vector3(Input.touches[Input.touchCount - 1].position.x - Screen.width / 2f, Input.touches[Input.touchCount - 1].position.y - Screen.height / 2f, 0);
 
-                                    if (((float)Screen.width / (float)Screen.height) <= 0.5625f)
+                                    if (((float)Screen.width / Screen.height) <= 0.5625f)
                                     {
                                         pos = new Vector3(pos.x / (Screen.width / 1080f), pos.y / (Screen.width / 1080f) + Camera.main.transform.position.y, pos.z);
                                     }

@@ -185,9 +185,9 @@ public class UIManager : MonoBehaviour
     {
         // Fill is levels cleared in the range over the range size, both ends inclusive: startLv
         // 10, endLv 14, level 12 gives 2 / 5 = 0.4.
-        progressBlackList.fillAmount = (float)(GameController.instance.level - GameController.instance.startLv) / (float)(GameController.instance.endLv - GameController.instance.startLv + 1);
+        progressBlackList.fillAmount = (float)(GameController.instance.level - GameController.instance.startLv) / (GameController.instance.endLv - GameController.instance.startLv + 1);
         // Share of skins unlocked; it reaches 1 only when every skin is in skinUnLock.
-        progressShop.fillAmount = (float)GameController.instance.skinUnLock.Count / (float)GameController.instance.skins.Length;
+        progressShop.fillAmount = (float)GameController.instance.skinUnLock.Count / GameController.instance.skins.Length;
         DailyMissionManager.instance.SetNoticeMission();
         AchievementManager.instance.SetNoticeAchievement();
         SetAnimMainPanel();
